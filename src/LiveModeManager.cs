@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class LiveModeManager : MonoBehaviour
+{ 
+    public LiveGameManager[] _LiveGameManagerArray;
+    
+    void Awake()
+    {
+        _LiveGameManagerArray[LiveLauncherUI.selectModeValue].enabled = true;
+    }
+}
