@@ -72,9 +72,7 @@ public class LiveAnimation : Photon.MonoBehaviour
 
     public void PlayAttckError()
     {
-        // LiveAudio.PlayAttackErrorAudio takes an int and a Vector3, but only the position is sent
-        // here, so the parameter lists must be brought into line before this RPC can be matched.
-        photonView.RPC("PlayAttackErrorAudio", PhotonTargets.All, transform.position);
+        photonView.RPC("PlayAttackErrorAudio", PhotonTargets.All, GetWeaponAudioIndex(), transform.position);
     }
 
     public void PlayMove(float moveValue)

@@ -1,6 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 
+public delegate void ConfirmYes();
+
 /// <summary>
 /// 脚本说明：显示确认框和回调
 /// </summary>

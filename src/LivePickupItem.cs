@@ -1,6 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 
+public enum PropType { consumption, remoteWeapon }
+
 public class LivePickupItem : Photon.MonoBehaviour
 {
     public PropType type;

@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
+public enum AttackType { Normal, Joystick }
+
 /// <summary>
 /// Reads the attack joystick and view buttons for the locally owned player and turns them into
 /// weapon shots and animation calls.

@@ -2,7 +2,6 @@ using UnityEngine;
 using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using PathologicalGames;
 using UnityEngine.SceneManagement;
 using UnityEngine.EventSystems;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using PathologicalGames;
 
 /// <summary>
 /// Attack-joystick settings panel. Slider values are applied to the Easy Touch joysticks at once

@@ -1,6 +1,8 @@
 using UnityEngine;
 using DG.Tweening;
 
+public enum WeaponType { Sword, Gun, Throwing }
+
 public class LiveWeaponBase : Photon.MonoBehaviour
 {
     public string weaponId;

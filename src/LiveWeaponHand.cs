@@ -2,5 +2,7 @@ using UnityEngine;
 
 public class LiveWeaponHand : MonoBehaviour
 {
-    public LeftOrRight hand;
+    public enum WeaponHand { left, right }
+
+    public WeaponHand hand;
 }

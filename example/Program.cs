@@ -1,0 +1,231 @@
+// The start: a console program that plays Unity's part. It registers the scenes and prefabs, loads the
+// first scene (Launcher unless an argument names another), runs frames of 1/30 s and reads typed
+// commands from standard input, one a line, until the input ends or the game quits.
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public static class Program
+{
+    static string firstScene;
+
+    public static void Main(string[] args)
+    {
+        Console.OutputEncoding = System.Text.Encoding.UTF8;
+        LauncherScene.Register();
+        GameScenes.Register();
+        firstScene = args.Length > 0 ? args[0] : "Launcher";
+        string line;
+        while (!Host.quit && (line = Console.ReadLine()) != null)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#"))
+            {
+                continue;
+            }
+            Console.WriteLine("> " + line);
+            string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words[0] != "device")
+            {
+                LoadFirstScene();
+            }
+            try
+            {
+                Run(words, line);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("? " + e.Message);
+            }
+            Host.Frame();
+        }
+        LoadFirstScene();
+    }
+
+    // The first scene loads with the first command that is not `device`.
+    static void LoadFirstScene()
+    {
+        if (firstScene != null)
+        {
+            UnityEngine.SceneManagement.SceneManager.LoadScene(firstScene);
+            firstScene = null;
+            Host.Frame();
+        }
+    }
+
+    static void Run(string[] w, string line)
+    {
+        switch (w[0])
+        {
+            case "wait":
+                for (int i = (int)Math.Ceiling(Float(w[1]) * 30); i > 0 && !Host.quit; i--)
+                {
+                    Host.Frame();
+                }
+                break;
+            case "show":
+                Console.WriteLine("scene: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+                foreach (GameObject go in Host.Objects())
+                {
+                    Text text = go.activeInHierarchy ? go.GetComponent<Text>() : null;
+                    InputField field = go.activeInHierarchy ? go.GetComponent<InputField>() : null;
+                    if (text != null && text.enabled && !string.IsNullOrEmpty(text.text))
+                    {
+                        Console.WriteLine(Host.Path(go) + ": " + text.text.Replace("\n", "\\n"));
+                    }
+                    if (field != null)
+                    {
+                        Console.WriteLine(Host.Path(go) + ": [" + field.text + "]");
+                    }
+                }
+                break;
+            case "scene":
+                UnityEngine.SceneManagement.SceneManager.LoadScene(w[1]);
+                break;
+            case "click":
+                Click(Get(w[1]));
+                break;
+            case "press":
+                GameObject pressed = Get(w[1]);
+                Pointer<IPointerDownHandler>(pressed, h => h.OnPointerDown(new PointerEventData(null)));
+                Run(new[] { "wait", w[2] }, line);
+                Pointer<IPointerUpHandler>(pressed, h => h.OnPointerUp(new PointerEventData(null)));
+                Pointer<IPointerClickHandler>(pressed, h => h.OnPointerClick(new PointerEventData(null)));
+                break;
+            case "type":
+                string typed = line.Substring(line.IndexOf(w[1]) + w[1].Length + 1);
+                Get(w[1]).GetComponent<InputField>().text = typed.Length > 1 && typed.StartsWith("\"") && typed.EndsWith("\"") ? typed.Substring(1, typed.Length - 2) : typed;
+                break;
+            case "set":
+                GameObject target = Get(w[1]);
+                if (target.GetComponent<Dropdown>() != null)
+                {
+                    target.GetComponent<Dropdown>().value = int.Parse(w[2]);
+                }
+                else
+                {
+                    target.GetComponent<Slider>().value = Float(w[2]);
+                }
+                break;
+            case "stick":
+                ETCInput.SetJoystick(w[1], Float(w[2]), Float(w[3]));
+                break;
+            case "touch":
+                ETCInput.Touch(w[1], w[2] == "down");
+                break;
+            case "button":
+                ETCInput.PressButton(w[1]);
+                break;
+            case "key":
+                Host.Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true));
+                break;
+            case "mouse":
+                Host.MouseClick();
+                break;
+            case "gui":
+                Host.Gui(line.Substring(4));
+                break;
+            case "meet":
+                string message = w.Length > 3 ? (w[3] == "stay" ? "Stay" : "Exit") : "Enter";
+                Meet(Get(w[1]), Get(w[2]), message);
+                Meet(Get(w[2]), Get(w[1]), message);
+                break;
+            case "device":
+                SystemInfo.deviceUniqueIdentifier = w[1];
+                break;
+            case "drop":
+                PhotonLoopback.Drop();
+                break;
+            case "join":
+                PhotonLoopback.AddPlayer(w[1]);
+                break;
+            case "leave":
+                PhotonLoopback.RemovePlayer(w[1]);
+                break;
+            case "online":
+                PhotonLoopback.SetOnline(w[1], w.Length > 2 ? w[2] : null);
+                break;
+            case "spawn":
+                PhotonLoopback.InstantiateFor(w[1], w[2], new Vector3(Float(w[3]), 0, Float(w[4])), Quaternion.identity);
+                break;
+            case "rpc":
+                PhotonLoopback.RpcFrom(w[1], int.Parse(w[2]), w[3], w.Skip(4).Select(Arg).ToArray());
+                break;
+            default:
+                Console.WriteLine("? unknown command " + w[0]);
+                break;
+        }
+    }
+
+    static GameObject Get(string path)
+    {
+        GameObject go = Host.Find(path);
+        if (go == null)
+        {
+            throw new ArgumentException("no object " + path);
+        }
+        return go;
+    }
+
+    // A tap: pointer down, up and click, then the Button's onClick and the Toggle's flip.
+    static void Click(GameObject go)
+    {
+        Pointer<IPointerDownHandler>(go, h => h.OnPointerDown(new PointerEventData(null)));
+        Pointer<IPointerUpHandler>(go, h => h.OnPointerUp(new PointerEventData(null)));
+        Pointer<IPointerClickHandler>(go, h => h.OnPointerClick(new PointerEventData(null)));
+        Button button = go.GetComponent<Button>();
+        if (button != null && button.enabled && button.interactable)
+        {
+            button.onClick.Invoke();
+        }
+        Toggle toggle = go.GetComponent<Toggle>();
+        if (toggle != null)
+        {
+            toggle.isOn = !toggle.isOn;
+        }
+    }
+
+    static void Pointer<T>(GameObject go, Action<T> send)
+    {
+        foreach (T handler in go.GetComponents<MonoBehaviour>().OfType<T>().ToList())
+        {
+            send(handler);
+        }
+    }
+
+    // A physics contact: trigger messages when either collider is a trigger, else a collision.
+    static void Meet(GameObject a, GameObject b, string phase)
+    {
+        Collider other = b.GetComponent<Collider>();
+        Collider self = a.GetComponent<Collider>();
+        if ((other != null && other.isTrigger) || (self != null && self.isTrigger))
+        {
+            a.SendMessage("OnTrigger" + phase, other, SendMessageOptions.DontRequireReceiver);
+        }
+        else if (phase == "Enter")
+        {
+            a.SendMessage("OnCollisionEnter", new Collision(b), SendMessageOptions.DontRequireReceiver);
+        }
+    }
+
+    static float Float(string s)
+    {
+        return float.Parse(s, CultureInfo.InvariantCulture);
+    }
+
+    // An RPC argument: an int, a float, true/false, x,y,z for a Vector3, else a string.
+    static object Arg(string s)
+    {
+        int i;
+        float f;
+        string[] xyz = s.Split(',');
+        if (int.TryParse(s, out i)) return i;
+        if (float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out f)) return f;
+        if (s == "true" || s == "false") return s == "true";
+        if (xyz.Length == 3) return new Vector3(Float(xyz[0]), Float(xyz[1]), Float(xyz[2]));
+        return s;
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// 服务回复消息的数据
+/// </summary>
+public class ServiceData
+{
+    public object data;
+}

@@ -1,0 +1,242 @@
+// Stand-in for Unity (UnityEngine): Time, Debug, Application, PlayerPrefs, SystemInfo, Screen, Input, GUI, Resources, SceneManager, attributes.
+using System;
+using System.Collections.Generic;
+using UnityEngine.Events;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        public static float time { get { return Host.frame / 30f; } }
+        public static float deltaTime { get { return 1f / 30f; } }
+        public static float unscaledDeltaTime { get { return 1f / 30f; } }
+        public static float fixedDeltaTime { get { return 1f / 30f; } set { } }
+        public static float realtimeSinceStartup { get { return time; } }
+        public static float unscaledTime { get { return time; } }
+        public static int frameCount { get { return Host.frame; } }
+        public static float timeScale = 1;
+    }
+
+    public static class Debug
+    {
+        static string Text(object m) { return m == null ? "Null" : m.ToString(); }
+        public static void Log(object message) { Console.WriteLine(Text(message)); }
+        public static void Log(object message, Object context) { Log(message); }
+        public static void LogWarning(object message) { Console.WriteLine("Warning: " + Text(message)); }
+        public static void LogWarning(object message, Object context) { LogWarning(message); }
+        public static void LogError(object message) { Console.WriteLine("Error: " + Text(message)); }
+        public static void LogError(object message, Object context) { LogError(message); }
+        public static void LogException(Exception e) { Host.LogException(e); }
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0) { }
+        public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0) { }
+    }
+
+    public static class Application
+    {
+        public static bool isPlaying { get { return true; } }
+        public static bool isMobilePlatform { get { return false; } }
+        public static bool runInBackground = true;
+        public static int targetFrameRate = 30;
+        public static string version = "1.0";
+        public static string productName = "Game";
+        public static void Quit()
+        {
+            Host.quit = true;
+            Host.SendToAll("OnApplicationQuit");
+        }
+    }
+
+    public static class PlayerPrefs
+    {
+        static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
+        static T Get<T>(string key, T def)
+        {
+            object v;
+            return prefs.TryGetValue(key, out v) && v is T ? (T)v : def;
+        }
+        public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
+        public static float GetFloat(string key, float defaultValue = 0) { return Get(key, defaultValue); }
+        public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
+        public static void SetInt(string key, int value) { prefs[key] = value; }
+        public static void SetFloat(string key, float value) { prefs[key] = value; }
+        public static void SetString(string key, string value) { prefs[key] = value; }
+        public static bool HasKey(string key) { return prefs.ContainsKey(key); }
+        public static void DeleteKey(string key) { prefs.Remove(key); }
+        public static void DeleteAll() { prefs.Clear(); }
+        public static void Save() { }
+    }
+
+    public static class SystemInfo
+    {
+        public static string deviceUniqueIdentifier = "device-local";
+        public static string deviceModel = "stand-in";
+        public static string operatingSystem = Environment.OSVersion.ToString();
+    }
+
+    public static class Screen
+    {
+        public static int width = 1280;
+        public static int height = 720;
+    }
+
+    public enum KeyCode
+    {
+        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        UpArrow = 273, DownArrow, RightArrow, LeftArrow,
+        LeftShift = 304, LeftControl = 306,
+        Mouse0 = 323, Mouse1, Mouse2
+    }
+
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+    public struct Touch
+    {
+        public int fingerId;
+        public Vector2 position;
+        public Vector2 deltaPosition;
+        public float deltaTime;
+        public int tapCount;
+        public TouchPhase phase;
+    }
+
+    // No device: answers what Host.Key/MouseClick were told. Touches: the example may fill Input.touches.
+    public static class Input
+    {
+        internal static HashSet<KeyCode> nextDown = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        internal static bool nextMouse, mouse;
+        public static List<Touch> touchList = new List<Touch>();
+        public static Vector3 mousePosition;
+        internal static void NextFrame()
+        {
+            up = down;
+            down = nextDown;
+            nextDown = new HashSet<KeyCode>();
+            mouse = nextMouse;
+            nextMouse = false;
+        }
+        internal static void Clear()
+        {
+            nextDown.Clear();
+            down.Clear();
+            up.Clear();
+            nextMouse = mouse = false;
+            touchList.Clear();
+        }
+        public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
+        public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
+        public static bool GetKey(KeyCode key) { return down.Contains(key); }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && mouse; }
+        public static bool GetMouseButton(int button) { return button == 0 && mouse; }
+        public static bool GetMouseButtonUp(int button) { return false; }
+        public static int touchCount { get { return touchList.Count; } }
+        public static Touch GetTouch(int index) { return touchList[index]; }
+        public static float GetAxis(string axisName) { return 0; }
+    }
+
+    public static class GUI
+    {
+        // true once for a label given to Host.Gui
+        public static bool Button(Rect position, string text) { return Host.guiPresses.Remove(text); }
+        public static void Label(Rect position, string text) { }
+    }
+
+    public static class Resources
+    {
+        // A registered prefab's template, else a blank placeholder GameObject (the same one for the same path).
+        public static Object Load(string path) { return Host.Template(path); }
+        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+        public static Object Load(string path, Type type)
+        {
+            if (type.IsAssignableFrom(typeof(GameObject)))
+            {
+                return Load(path);
+            }
+            if (typeof(Component).IsAssignableFrom(type))
+            {
+                return Host.Template(path).GetComponent(type);
+            }
+            string key = path + ":" + type.FullName;
+            Object o;
+            if (!Host.assets.TryGetValue(key, out o))
+            {
+                o = (Object)Activator.CreateInstance(type, true);
+                o.name = path.Substring(path.LastIndexOf('/') + 1);
+                Host.assets[key] = o;
+            }
+            return o;
+        }
+        public static void UnloadUnusedAssets() { }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public class TooltipAttribute : Attribute
+    {
+        public TooltipAttribute(string tooltip) { }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public class RangeAttribute : Attribute
+    {
+        public RangeAttribute(float min, float max) { }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public class HideInInspector : Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public class SerializeField : Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public class HeaderAttribute : Attribute
+    {
+        public HeaderAttribute(string header) { }
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public class AddComponentMenu : Attribute
+    {
+        public AddComponentMenu(string menuName) { }
+    }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public class RequireComponent : Attribute
+    {
+        public RequireComponent(Type type) { }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode { Single, Additive }
+
+    public struct Scene
+    {
+        readonly string sceneName;
+        public Scene(string name) { sceneName = name; }
+        public string name { get { return sceneName; } }
+        public bool isLoaded { get { return sceneName != null; } }
+        public bool IsValid() { return sceneName != null; }
+    }
+
+    public static class SceneManager
+    {
+        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
+        // Carried out at the end of the current frame (at once outside a frame).
+        public static void LoadScene(string sceneName) { Host.RequestScene(sceneName); }
+        public static void LoadScene(string sceneName, LoadSceneMode mode) { Host.RequestScene(sceneName); }
+        public static Scene GetActiveScene() { return new Scene(Host.activeScene); }
+        internal static void RaiseLoaded(Scene scene)
+        {
+            if (sceneLoaded != null)
+            {
+                sceneLoaded(scene, LoadSceneMode.Single);
+            }
+        }
+    }
+}

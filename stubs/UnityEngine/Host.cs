@@ -1,0 +1,747 @@
+// Stand-in for Unity (UnityEngine): Host, the engine loop (frames, lifecycle by reflection, scenes, prefabs, destroy) driven by the example.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+    public static class Host
+    {
+        static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+        static readonly Dictionary<string, Func<GameObject>> prefabs = new Dictionary<string, Func<GameObject>>();
+        internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+        internal static readonly List<GameObject> live = new List<GameObject>();
+        internal static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
+        internal static readonly List<Coroutine> routines = new List<Coroutine>();
+        internal static readonly List<string> guiPresses = new List<string>();
+        static readonly Dictionary<string, MethodInfo[]> methods = new Dictionary<string, MethodInfo[]>();
+        internal static int building, templating, frame;
+        internal static string activeScene = "", pendingScene;
+        static bool inFrame;
+        public static bool quit;
+
+        public static void RegisterScene(string name, Action build) { scenes[name] = build; }
+        public static void RegisterPrefab(string path, Func<GameObject> build) { prefabs[path] = build; }
+        public static void Key(KeyCode key) { Input.nextDown.Add(key); }
+        public static void MouseClick() { Input.nextMouse = true; }
+        public static void Gui(string label) { guiPresses.Add(label); }
+        public static List<GameObject> Objects() { return live.FindAll(g => !g.destroyed); }
+
+        public static GameObject Find(string path)
+        {
+            string[] parts = path.Trim('/').Split('/');
+            foreach (GameObject g in live)
+            {
+                if (!g.destroyed && Host.EndsWith(g, parts, true))
+                {
+                    return g;
+                }
+            }
+            return null;
+        }
+        public static string Path(GameObject go)
+        {
+            Transform p = go.transform.parentT;
+            return (object)p == null ? go.name : Path(p.go) + "/" + go.name;
+        }
+
+        public static void Reset()
+        {
+            foreach (GameObject g in live.ToArray())
+            {
+                Kill(g);
+            }
+            live.Clear();
+            pendingDestroy.Clear();
+            routines.Clear();
+            guiPresses.Clear();
+            assets.Clear();
+            Input.Clear();
+            PlayerPrefs.DeleteAll();
+            frame = 0;
+            building = templating = 0;
+            activeScene = "";
+            pendingScene = null;
+            quit = false;
+            inFrame = false;
+        }
+
+        public static void Frame()
+        {
+            inFrame = true;
+            frame++;
+            Input.NextFrame();
+            RunStarts();
+            Broadcast("FixedUpdate");
+            Broadcast("Update");
+            StepCoroutines();
+            Broadcast("LateUpdate");
+            Broadcast("OnGUI");
+            foreach (KeyValuePair<Object, float> d in pendingDestroy.ToArray())
+            {
+                if (d.Value <= Time.time + 1e-4f)
+                {
+                    pendingDestroy.Remove(d);
+                    DestroyNow(d.Key);
+                }
+            }
+            string scene = pendingScene;
+            pendingScene = null;
+            if (scene != null)
+            {
+                LoadScene(scene);
+            }
+            inFrame = false;
+        }
+
+        // --- scenes and prefabs ---
+        internal static void RequestScene(string name)
+        {
+            if (inFrame)
+            {
+                pendingScene = name;
+            }
+            else
+            {
+                LoadScene(name);
+            }
+        }
+        static void LoadScene(string name)
+        {
+            Action build;
+            if (!scenes.TryGetValue(name, out build))
+            {
+                Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
+                return;
+            }
+            foreach (GameObject g in live.ToArray())
+            {
+                if (!g.destroyed && (object)g.transform.parentT == null && !g.keep)
+                {
+                    DestroyNow(g);
+                }
+            }
+            activeScene = name;
+            Build(() => { build(); return null; });
+            Guard(() => SceneManager.RaiseLoaded(new Scene(name)), "sceneLoaded");
+        }
+        // Runs a builder with Awake calls deferred until the outermost builder returns.
+        static GameObject Build(Func<GameObject> build)
+        {
+            GameObject r = null;
+            building++;
+            try
+            {
+                r = build();
+            }
+            catch (Exception e)
+            {
+                LogException(e);
+            }
+            finally
+            {
+                building--;
+            }
+            if (building == 0)
+            {
+                foreach (GameObject g in live.ToArray())
+                {
+                    WakeObject(g);
+                }
+            }
+            return r;
+        }
+        internal static GameObject Template(string path)
+        {
+            Object o;
+            if (assets.TryGetValue(path, out o))
+            {
+                return o as GameObject;
+            }
+            Func<GameObject> build;
+            GameObject g;
+            if (prefabs.TryGetValue(path, out build))
+            {
+                templating++;
+                g = Build(build);
+                templating--;
+                if (g != null)
+                {
+                    g.prefabPath = path;
+                }
+            }
+            else
+            {
+                templating++;
+                g = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+                templating--;
+                g.blank = true;
+            }
+            assets[path] = g;
+            return g;
+        }
+
+        // --- Instantiate ---
+        internal static Object Clone(Object original, Vector3? pos, Quaternion? rot, Transform parent, bool worldStays)
+        {
+            if ((object)original == null)
+            {
+                throw new ArgumentException("The Object you want to instantiate is null.");
+            }
+            Component comp = original as Component;
+            GameObject src = comp != null ? comp.go : original as GameObject;
+            if (src == null)
+            {
+                Object copy = original.ShallowCopy();
+                copy.name = original.name + "(Clone)";
+                return copy;
+            }
+            GameObject made = null;
+            Build(() =>
+            {
+                Func<GameObject> build;
+                if (src.prefabPath != null && prefabs.TryGetValue(src.prefabPath, out build))
+                {
+                    made = build();
+                    made.prefabPath = src.prefabPath;
+                }
+                else if (src.blank)
+                {
+                    made = new GameObject(src.name);
+                    made.blank = true;
+                }
+                else
+                {
+                    made = Copy(src, new Dictionary<Object, Object>());
+                }
+                made.name = src.name + "(Clone)";
+                if (parent != null)
+                {
+                    made.transform.SetParent(parent, worldStays);
+                }
+                if (pos.HasValue)
+                {
+                    made.transform.position = pos.Value;
+                    made.transform.rotation = rot.Value;
+                }
+                return made;
+            });
+            if (comp == null)
+            {
+                return made;
+            }
+            int i = src.components.IndexOf(comp);
+            return i < made.components.Count && made.components[i].GetType() == comp.GetType() ? made.components[i] : made.GetComponent(comp.GetType());
+        }
+        // A copy of a live hierarchy: names, tags, layers, active flags, same component types with fields shallow-copied
+        // (references into the copied hierarchy point at the copy).
+        static GameObject Copy(GameObject src, Dictionary<Object, Object> map)
+        {
+            List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
+            GameObject root = CopyTree(src, null, map, pairs);
+            foreach (KeyValuePair<Component, Component> p in pairs)
+            {
+                for (Type t = p.Key.GetType(); t != typeof(Component); t = t.BaseType)
+                {
+                    if (t == typeof(MonoBehaviour) || t == typeof(Transform))
+                    {
+                        continue;
+                    }
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        object v = f.GetValue(p.Key);
+                        Object o = v as Object;
+                        Object mapped;
+                        if (o != null && map.TryGetValue(o, out mapped))
+                        {
+                            v = mapped;
+                        }
+                        f.SetValue(p.Value, v);
+                    }
+                }
+            }
+            return root;
+        }
+        static GameObject CopyTree(GameObject src, Transform parent, Dictionary<Object, Object> map, List<KeyValuePair<Component, Component>> pairs)
+        {
+            GameObject g = new GameObject(src.name);
+            g.tag = src.tag;
+            g.layer = src.layer;
+            g.activeFlag = src.activeFlag;
+            g.blank = src.blank;
+            map[src] = g;
+            Transform t = g.transform, st = src.transform;
+            t.parentT = parent;
+            if ((object)parent != null)
+            {
+                parent.children.Add(t);
+            }
+            t.localPosition = st.localPosition;
+            t.localRotation = st.localRotation;
+            t.localScale = st.localScale;
+            map[st] = t;
+            pairs.Add(new KeyValuePair<Component, Component>(st, t));
+            foreach (Component c in src.components)
+            {
+                if (c is Transform || c.destroyed)
+                {
+                    continue;
+                }
+                Component n = (Component)Activator.CreateInstance(c.GetType(), true);
+                g.Attach(n);
+                map[c] = n;
+                pairs.Add(new KeyValuePair<Component, Component>(c, n));
+            }
+            foreach (Transform child in st.children)
+            {
+                CopyTree(child.go, t, map, pairs);
+            }
+            return g;
+        }
+
+        // --- destroy ---
+        internal static void DestroyNow(Object o)
+        {
+            if ((object)o == null || o.destroyed)
+            {
+                return;
+            }
+            Component c = o as Component;
+            if (c is Transform)
+            {
+                Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
+                return;
+            }
+            if (c != null)
+            {
+                if (c is MonoBehaviour && ((MonoBehaviour)c).awoken && !c.go.template)
+                {
+                    if (IsEnabled(c) && c.go.activeInHierarchy)
+                    {
+                        Call(c, "OnDisable", false, null);
+                    }
+                    Call(c, "OnDestroy", false, null);
+                }
+                c.destroyed = true;
+                c.go.components.Remove(c);
+                return;
+            }
+            GameObject g = o as GameObject;
+            if (g == null)
+            {
+                o.destroyed = true;
+                return;
+            }
+            if (!g.template)
+            {
+                bool active = g.activeInHierarchy;
+                foreach (Component x in g.components.ToArray())
+                {
+                    MonoBehaviour mb = x as MonoBehaviour;
+                    if (mb != null && mb.awoken && !x.destroyed)
+                    {
+                        if (active && mb.enabled)
+                        {
+                            Call(mb, "OnDisable", false, null);
+                        }
+                        Call(mb, "OnDestroy", false, null);
+                    }
+                }
+            }
+            foreach (Transform child in g.transform.children.ToArray())
+            {
+                DestroyNow(child.go);
+            }
+            Transform p = g.transform.parentT;
+            if ((object)p != null)
+            {
+                p.children.Remove(g.transform);
+            }
+            Kill(g);
+        }
+        static void Kill(GameObject g)
+        {
+            g.destroyed = true;
+            foreach (Component c in g.components)
+            {
+                c.destroyed = true;
+            }
+            live.Remove(g);
+        }
+
+        // --- lifecycle ---
+        internal static bool IsEnabled(Component c)
+        {
+            Behaviour b = c as Behaviour;
+            Collider col = c as Collider;
+            return b != null ? b.enabled : col == null || col.enabled;
+        }
+        internal static void Added(Component c)
+        {
+            if (building == 0 && !c.go.template && c.go.activeInHierarchy)
+            {
+                Wake(c as MonoBehaviour);
+            }
+        }
+        static void Wake(MonoBehaviour mb)
+        {
+            if (mb != null && !mb.awoken && !mb.destroyed)
+            {
+                mb.awoken = true;
+                Call(mb, "Awake", false, null);
+                if (mb.enabled && !mb.destroyed && mb.go.activeInHierarchy)
+                {
+                    Call(mb, "OnEnable", false, null);
+                }
+            }
+        }
+        static void WakeObject(GameObject g)
+        {
+            if (!g.destroyed && !g.template && g.activeInHierarchy)
+            {
+                foreach (Component c in g.components.ToArray())
+                {
+                    Wake(c as MonoBehaviour);
+                }
+            }
+        }
+        // Called after activeSelf or the parent changed: Awake/OnEnable or OnDisable down the subtree.
+        internal static void ActiveChanged(GameObject g, bool was)
+        {
+            if (g.template || g.destroyed || g.activeInHierarchy == was)
+            {
+                return;
+            }
+            Toggle(g, !was);
+        }
+        static void Toggle(GameObject g, bool on)
+        {
+            foreach (Component c in g.components.ToArray())
+            {
+                MonoBehaviour mb = c as MonoBehaviour;
+                if (mb == null || mb.destroyed)
+                {
+                    continue;
+                }
+                if (on && !mb.awoken)
+                {
+                    if (building == 0)
+                    {
+                        Wake(mb);
+                    }
+                }
+                else if (mb.awoken && mb.enabled)
+                {
+                    Call(mb, on ? "OnEnable" : "OnDisable", false, null);
+                }
+                if (!on)
+                {
+                    mb.StopAllCoroutines();
+                }
+            }
+            foreach (Transform child in g.transform.children.ToArray())
+            {
+                if (child.go.activeFlag)
+                {
+                    Toggle(child.go, on);
+                }
+            }
+        }
+        internal static void EnabledChanged(Behaviour b)
+        {
+            MonoBehaviour mb = b as MonoBehaviour;
+            if (mb != null && mb.awoken && !mb.destroyed && mb.go.activeInHierarchy)
+            {
+                Call(mb, mb.enabled ? "OnEnable" : "OnDisable", false, null);
+            }
+        }
+        static void RunStarts()
+        {
+            bool any = true;
+            while (any)
+            {
+                any = false;
+                foreach (MonoBehaviour mb in Behaviours())
+                {
+                    if (!mb.started && Runs(mb, false))
+                    {
+                        mb.started = true;
+                        any = true;
+                        Call(mb, "Start", false, null);
+                    }
+                }
+            }
+        }
+        static bool Runs(MonoBehaviour mb, bool started)
+        {
+            return !mb.destroyed && mb.awoken && mb.enabled && mb.started == started && mb.go.activeInHierarchy;
+        }
+        static List<MonoBehaviour> Behaviours()
+        {
+            List<MonoBehaviour> r = new List<MonoBehaviour>();
+            foreach (GameObject g in live.ToArray())
+            {
+                if (!g.destroyed && g.activeInHierarchy)
+                {
+                    foreach (Component c in g.components)
+                    {
+                        if (c is MonoBehaviour)
+                        {
+                            r.Add((MonoBehaviour)c);
+                        }
+                    }
+                }
+            }
+            return r;
+        }
+        static void Broadcast(string method)
+        {
+            foreach (MonoBehaviour mb in Behaviours())
+            {
+                if (Runs(mb, true))
+                {
+                    Call(mb, method, false, null);
+                }
+            }
+        }
+        // OnApplicationQuit and other engine messages to every awake behaviour on an active object.
+        internal static void SendToAll(string method, params object[] args)
+        {
+            foreach (MonoBehaviour mb in Behaviours())
+            {
+                if (!mb.destroyed && mb.awoken && mb.go.activeInHierarchy)
+                {
+                    Call(mb, method, args.Length > 0, args.Length > 0 ? args[0] : null);
+                }
+            }
+        }
+
+        // --- reflection calls ---
+        internal static MethodInfo FindMethod(Type type, string name, int argc, object arg)
+        {
+            string key = type.FullName + ":" + name;
+            MethodInfo[] all;
+            if (!methods.TryGetValue(key, out all))
+            {
+                List<MethodInfo> found = new List<MethodInfo>();
+                for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                {
+                    foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        if (m.Name == name && !m.IsGenericMethodDefinition)
+                        {
+                            found.Add(m);
+                        }
+                    }
+                }
+                methods[key] = all = found.ToArray();
+            }
+            foreach (MethodInfo m in all)
+            {
+                ParameterInfo[] ps = m.GetParameters();
+                if (argc == 1 && ps.Length == 1 && (arg == null ? !ps[0].ParameterType.IsValueType : ps[0].ParameterType.IsInstanceOfType(arg)))
+                {
+                    return m;
+                }
+            }
+            foreach (MethodInfo m in all)
+            {
+                if (m.GetParameters().Length == 0)
+                {
+                    return m;
+                }
+            }
+            return null;
+        }
+        // Calls a method by name (any access level); exceptions are logged. True if the method exists.
+        internal static bool Call(Component target, string name, bool hasArg, object arg)
+        {
+            MethodInfo m = FindMethod(target.GetType(), name, hasArg ? 1 : 0, arg);
+            if (m == null)
+            {
+                return false;
+            }
+            object r = null;
+            Guard(() => r = m.Invoke(target, m.GetParameters().Length == 1 ? new object[] { arg } : null), name);
+            if (r is IEnumerator && target is MonoBehaviour)
+            {
+                StartCoroutine((MonoBehaviour)target, (IEnumerator)r);
+            }
+            return true;
+        }
+        internal static void Guard(Action a, string where)
+        {
+            try
+            {
+                a();
+            }
+            catch (Exception e)
+            {
+                LogException(e);
+            }
+        }
+        internal static void LogException(Exception e)
+        {
+            while (e is TargetInvocationException && e.InnerException != null)
+            {
+                e = e.InnerException;
+            }
+            string at = (e.StackTrace ?? "").Trim().Split('\n')[0].Trim();
+            Debug.LogError(e.GetType().Name + ": " + e.Message + (at.Length > 0 ? " (" + at + ")" : ""));
+        }
+
+        // --- coroutines ---
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+        {
+            if (routine == null)
+            {
+                return null;
+            }
+            if (!owner.go.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+                return null;
+            }
+            Coroutine c = new Coroutine();
+            c.owner = owner;
+            c.stack.Push(routine);
+            routines.Add(c);
+            Advance(c);
+            return c;
+        }
+        static void Advance(Coroutine c)
+        {
+            while (!c.done)
+            {
+                IEnumerator top = c.stack.Peek();
+                bool moved = false, failed = true;
+                Guard(() => { moved = top.MoveNext(); failed = false; }, "coroutine");
+                if (failed)
+                {
+                    break;
+                }
+                if (!moved)
+                {
+                    c.stack.Pop();
+                    c.done = c.stack.Count == 0;
+                    continue;
+                }
+                object y = top.Current;
+                c.resumeFrame = frame + 1;
+                if (y is IEnumerator)
+                {
+                    c.stack.Push((IEnumerator)y);
+                    continue;
+                }
+                if (y is WaitForSeconds)
+                {
+                    c.waitUntil = Time.time + ((WaitForSeconds)y).seconds;
+                }
+                c.waitFor = y as Coroutine;
+                return;
+            }
+            c.done = true;
+            routines.Remove(c);
+        }
+        static void StepCoroutines()
+        {
+            foreach (Coroutine c in routines.ToArray())
+            {
+                if (c.done || c.owner.destroyed || !c.owner.go.activeInHierarchy)
+                {
+                    routines.Remove(c);
+                }
+                else if (c.resumeFrame <= frame && c.waitUntil <= Time.time + 1e-4f && (c.waitFor == null || c.waitFor.done))
+                {
+                    c.waitFor = null;
+                    Advance(c);
+                }
+            }
+        }
+        internal static IEnumerator Invoker(MonoBehaviour mb, string method, float time, float repeat)
+        {
+            routines[routines.Count - 1].invoke = method;
+            yield return new WaitForSeconds(time);
+            while (true)
+            {
+                Call(mb, method, false, null);
+                if (repeat < 0)
+                {
+                    yield break;
+                }
+                yield return new WaitForSeconds(repeat);
+            }
+        }
+
+        // --- components ---
+        internal static Component AddForBlank(GameObject g, Type type)
+        {
+            if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)
+            {
+                return null;
+            }
+            return g.AddComponent(type);
+        }
+        internal static Component[] Collect(GameObject g, Type type, bool children, bool includeInactive, bool all)
+        {
+            List<Component> r = new List<Component>();
+            CollectInto(g, type, children, includeInactive, all, r);
+            return r.ToArray();
+        }
+        static void CollectInto(GameObject g, Type type, bool children, bool includeInactive, bool all, List<Component> r)
+        {
+            if (!includeInactive && !g.activeInHierarchy)
+            {
+                return;
+            }
+            foreach (Component c in g.components)
+            {
+                if (type.IsInstanceOfType(c) && !c.destroyed)
+                {
+                    r.Add(c);
+                    if (!all)
+                    {
+                        return;
+                    }
+                }
+            }
+            if (children)
+            {
+                foreach (Transform t in g.transform.children)
+                {
+                    if (!all && r.Count > 0)
+                    {
+                        return;
+                    }
+                    CollectInto(t.go, type, true, includeInactive, all, r);
+                }
+            }
+        }
+        internal static T[] Collect<T>(GameObject g, bool children, bool includeInactive, bool all)
+        {
+            Component[] found = Collect(g, typeof(T), children, includeInactive, all);
+            T[] r = new T[found.Length];
+            for (int i = 0; i < found.Length; i++)
+            {
+                r[i] = (T)(object)found[i];
+            }
+            return r;
+        }
+        // True when the object's path ends with parts (or equals them, from a root, when fromRoot).
+        internal static bool EndsWith(GameObject g, string[] parts, bool fromRoot)
+        {
+            Transform t = g.transform;
+            for (int i = parts.Length - 1; i >= 0; i--)
+            {
+                if ((object)t == null || t.go.name != parts[i])
+                {
+                    return false;
+                }
+                t = t.parentT;
+            }
+            return !fromRoot || (object)t == null;
+        }
+    }
+}

@@ -1,0 +1,402 @@
+// Stand-in for Unity (UnityEngine): Object (Unity null rules, Instantiate, Destroy), GameObject, Component, Behaviour, MonoBehaviour, coroutines.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+
+    [Flags]
+    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+
+    public class Object
+    {
+        static int nextId;
+        readonly int id = ++nextId;
+        internal bool destroyed;
+        string objName = "";
+        public HideFlags hideFlags;
+
+        public virtual string name { get { return objName; } set { objName = value; } }
+        public int GetInstanceID() { return id; }
+        public override string ToString() { return name + " (" + GetType().Name + ")"; }
+        public override bool Equals(object o) { return ReferenceEquals(this, o); }
+        public override int GetHashCode() { return id; }
+
+        static bool Dead(Object o) { return (object)o == null || o.destroyed; }
+        public static bool operator ==(Object a, Object b)
+        {
+            bool an = Dead(a), bn = Dead(b);
+            return an || bn ? an && bn : ReferenceEquals(a, b);
+        }
+        public static bool operator !=(Object a, Object b) { return !(a == b); }
+        public static implicit operator bool(Object o) { return !Dead(o); }
+
+        // --- Instantiate ---
+        public static Object Instantiate(Object original) { return Host.Clone(original, null, null, null, false); }
+        public static Object Instantiate(Object original, Transform parent) { return Host.Clone(original, null, null, parent, false); }
+        public static Object Instantiate(Object original, Transform parent, bool worldPositionStays) { return Host.Clone(original, null, null, parent, worldPositionStays); }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Host.Clone(original, position, rotation, null, true); }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Host.Clone(original, position, rotation, parent, true); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Host.Clone(original, null, null, null, false); }
+        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Host.Clone(original, null, null, parent, false); }
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Host.Clone(original, null, null, parent, worldPositionStays); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Host.Clone(original, position, rotation, null, true); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Host.Clone(original, position, rotation, parent, true); }
+        internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
+
+        // --- Destroy ---
+        public static void Destroy(Object obj) { Destroy(obj, 0f); }
+        public static void Destroy(Object obj, float t)
+        {
+            if (!Dead(obj))
+            {
+                Host.pendingDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
+            }
+        }
+        public static void DestroyImmediate(Object obj) { Host.DestroyNow(obj); }
+        public static void DontDestroyOnLoad(Object target)
+        {
+            GameObject go = target as GameObject ?? (target is Component ? ((Component)target).gameObject : null);
+            if (go != null)
+            {
+                go.transform.root.gameObject.keep = true;
+            }
+        }
+
+        // --- Find ---
+        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            List<T> r = new List<T>();
+            foreach (Object o in FindObjectsOfType(typeof(T)))
+            {
+                r.Add((T)o);
+            }
+            return r.ToArray();
+        }
+        public static Object FindObjectOfType(Type type)
+        {
+            Object[] all = FindObjectsOfType(type);
+            return all.Length > 0 ? all[0] : null;
+        }
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            List<Object> r = new List<Object>();
+            foreach (GameObject go in Host.live.ToArray())
+            {
+                if (go.destroyed || !go.activeInHierarchy)
+                {
+                    continue;
+                }
+                if (type.IsInstanceOfType(go))
+                {
+                    r.Add(go);
+                }
+                foreach (Component c in go.components)
+                {
+                    if (type.IsInstanceOfType(c) && Host.IsEnabled(c))
+                    {
+                        r.Add(c);
+                    }
+                }
+            }
+            return r.ToArray();
+        }
+    }
+
+    public class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal bool activeFlag = true;
+        internal bool blank;          // placeholder: GetComponent/GetComponentInChildren add what is asked for
+        internal bool template;       // prefab asset: no lifecycle, not in the scene
+        internal bool keep;           // DontDestroyOnLoad root
+        internal string prefabPath;   // registered prefab this template/instance was built from
+        public string tag = "Untagged";
+        public int layer;
+
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name, params Type[] components)
+        {
+            this.name = name;
+            template = Host.templating > 0;
+            if (!template)
+            {
+                Host.live.Add(this);
+            }
+            Attach(new RectTransform());
+            foreach (Type t in components)
+            {
+                AddComponent(t);
+            }
+        }
+        internal void Attach(Component c)
+        {
+            c.go = this;
+            components.Add(c);
+        }
+
+        public Transform transform { get { return (Transform)components[0]; } }
+        public GameObject gameObject { get { return this; } }
+        public bool activeSelf { get { return activeFlag; } }
+        public bool activeInHierarchy
+        {
+            get
+            {
+                Transform p = transform.parentT;
+                return activeFlag && ((object)p == null || p.go.activeInHierarchy);
+            }
+        }
+        public void SetActive(bool value)
+        {
+            if (activeFlag == value)
+            {
+                return;
+            }
+            bool was = activeInHierarchy;
+            activeFlag = value;
+            Host.ActiveChanged(this, was);
+        }
+        public bool CompareTag(string t) { return tag == t; }
+
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+        public Component AddComponent(Type type)
+        {
+            if (typeof(Transform).IsAssignableFrom(type))
+            {
+                return transform;
+            }
+            Component c = (Component)Activator.CreateInstance(type, true);
+            Attach(c);
+            Host.Added(c);
+            return c;
+        }
+
+        public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+        public Component GetComponent(Type type)
+        {
+            foreach (Component c in components)
+            {
+                if (type.IsInstanceOfType(c) && !c.destroyed)
+                {
+                    return c;
+                }
+            }
+            return blank ? Host.AddForBlank(this, type) : null;
+        }
+        public T[] GetComponents<T>() { return Host.Collect<T>(this, false, true, true); }
+        public Component[] GetComponents(Type type) { return Host.Collect(this, type, false, true, true); }
+        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
+        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
+        public Component GetComponentInChildren(Type type, bool includeInactive)
+        {
+            Component[] all = Host.Collect(this, type, true, includeInactive, false);
+            if (all.Length > 0)
+            {
+                return all[0];
+            }
+            return blank ? Host.AddForBlank(this, type) : null;
+        }
+        public T[] GetComponentsInChildren<T>() { return Host.Collect<T>(this, true, false, true); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return Host.Collect<T>(this, true, includeInactive, true); }
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return Host.Collect(this, type, true, includeInactive, true); }
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = transform; (object)t != null; t = t.parentT)
+            {
+                if (t.go.activeInHierarchy || t.go.template)
+                {
+                    foreach (Component c in t.go.components)
+                    {
+                        if (c is T && !c.destroyed)
+                        {
+                            return (T)(object)c;
+                        }
+                    }
+                }
+            }
+            return default(T);
+        }
+
+        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            if (destroyed || !activeInHierarchy)
+            {
+                return;
+            }
+            bool found = false;
+            foreach (Component c in components.ToArray())
+            {
+                if (c is MonoBehaviour && !c.destroyed)
+                {
+                    found |= Host.Call(c, methodName, true, value);
+                }
+            }
+            if (!found && options == SendMessageOptions.RequireReceiver)
+            {
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+            }
+        }
+        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            foreach (Component t in GetComponentsInChildren<Transform>())
+            {
+                t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
+            }
+        }
+
+        // active objects only; "a/b" matches by the end of the path, "/a/b" from a root
+        public static GameObject Find(string name)
+        {
+            string[] parts = name.Trim('/').Split('/');
+            foreach (GameObject go in Host.live)
+            {
+                if (!go.destroyed && go.activeInHierarchy && Host.EndsWith(go, parts, name.StartsWith("/")))
+                {
+                    return go;
+                }
+            }
+            return null;
+        }
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            return Host.live.FindAll(g => !g.destroyed && g.tag == tag && g.activeInHierarchy).ToArray();
+        }
+        public static GameObject FindWithTag(string tag)
+        {
+            GameObject[] all = FindGameObjectsWithTag(tag);
+            return all.Length > 0 ? all[0] : null;
+        }
+        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
+    }
+
+    public class Component : Object
+    {
+        internal GameObject go;
+        public GameObject gameObject { get { return go; } }
+        public Transform transform { get { return go.transform; } }
+        public override string name { get { return go.name; } set { go.name = value; } }
+        public string tag { get { return go.tag; } set { go.tag = value; } }
+        public bool CompareTag(string t) { return go.tag == t; }
+        public T GetComponent<T>() { return go.GetComponent<T>(); }
+        public Component GetComponent(Type type) { return go.GetComponent(type); }
+        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
+        public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
+        public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
+        public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
+        public void SendMessage(string methodName) { go.SendMessage(methodName); }
+        public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
+        public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
+        public void BroadcastMessage(string methodName, object value = null) { go.BroadcastMessage(methodName, value); }
+    }
+
+    public class Behaviour : Component
+    {
+        bool enabledFlag = true;
+        public bool enabled
+        {
+            get { return enabledFlag; }
+            set
+            {
+                if (enabledFlag != value)
+                {
+                    enabledFlag = value;
+                    Host.EnabledChanged(this);
+                }
+            }
+        }
+        public bool isActiveAndEnabled { get { return enabledFlag && go.activeInHierarchy; } }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool awoken, started;
+
+        public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
+        public Coroutine StartCoroutine(string methodName)
+        {
+            MethodInfo m = Host.FindMethod(GetType(), methodName, 0, null);
+            return m == null ? null : StartCoroutine((IEnumerator)m.Invoke(this, null));
+        }
+        public void StopCoroutine(Coroutine routine)
+        {
+            if (routine != null)
+            {
+                routine.done = true;
+            }
+        }
+        public void StopCoroutine(IEnumerator routine)
+        {
+            foreach (Coroutine c in Host.routines)
+            {
+                if (c.owner == this && c.stack.Count > 0 && c.stack.ToArray()[c.stack.Count - 1] == routine)
+                {
+                    c.done = true;
+                }
+            }
+        }
+        public void StopAllCoroutines()
+        {
+            foreach (Coroutine c in Host.routines)
+            {
+                if (c.owner == this)
+                {
+                    c.done = true;
+                }
+            }
+        }
+        public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1); }
+        public void InvokeRepeating(string methodName, float time, float repeatRate) { StartCoroutine(Host.Invoker(this, methodName, time, repeatRate)); }
+        public void CancelInvoke()
+        {
+            foreach (Coroutine c in Host.routines)
+            {
+                if (c.owner == this && c.invoke != null)
+                {
+                    c.done = true;
+                }
+            }
+        }
+        public void CancelInvoke(string methodName)
+        {
+            foreach (Coroutine c in Host.routines)
+            {
+                if (c.owner == this && c.invoke == methodName)
+                {
+                    c.done = true;
+                }
+            }
+        }
+        public static void print(object message) { Debug.Log(message); }
+    }
+
+    public class YieldInstruction
+    {
+    }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal float seconds;
+        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal MonoBehaviour owner;
+        internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal bool done;
+        internal float waitUntil;
+        internal int resumeFrame;
+        internal Coroutine waitFor;
+        internal string invoke;   // method name when made by Invoke/InvokeRepeating
+    }
+}

@@ -1,0 +1,58 @@
+// Stand-in for Unity (UnityEngine.Events): UnityAction delegates and UnityEvent with listeners added in code.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
+    public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
+
+    public abstract class UnityEventBase
+    {
+        protected readonly List<Delegate> listeners = new List<Delegate>();
+
+        public void RemoveAllListeners()
+        {
+            listeners.Clear();
+        }
+
+        // A copy, so a listener may add or remove listeners while the event runs.
+        protected Delegate[] Calls()
+        {
+            return listeners.ToArray();
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent : UnityEventBase
+    {
+        public void AddListener(UnityAction call) { listeners.Add(call); }
+        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
+
+        public void Invoke()
+        {
+            foreach (Delegate d in Calls())
+            {
+                ((UnityAction)d)();
+            }
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
+        public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
+
+        public void Invoke(T0 arg0)
+        {
+            foreach (Delegate d in Calls())
+            {
+                ((UnityAction<T0>)d)(arg0);
+            }
+        }
+    }
+}
