@@ -42,13 +42,15 @@ public static partial class GameScenes
         House<LiveHouse>(scene, "House1", new Vector3(20, 0, 20));
         House<LiveHouse>(scene, "House2", new Vector3(-30, 0, 15));
         House<LiveHouse>(scene, "House3", new Vector3(10, 0, -35));
+        House<LiveHouse>(scene, "House4", new Vector3(40, 0, -10));
         LiveHouseBest best = House<LiveHouseBest>(scene, "HouseBest", new Vector3(-20, 0, -25));
         best.ceilingArray = new[] { Mesh("Floor1", best.gameObject), Mesh("Floor2", best.gameObject) };
         best.floorHeight = new[] { 3f };   // stand-in value
         GameObject river = Mesh("River", scene);
         river.tag = "RiverGround";
-        river.AddComponent<ScrollingUVs>().SpeedX = 0.2f;   // stand-in value
-        river.GetComponent<ScrollingUVs>().Direction = 1;
+        ScrollingUVs flow = river.AddComponent<ScrollingUVs>();
+        flow.SpeedX = 0.2f;   // stand-in values
+        flow.Direction = 1;
 
         // The poison circle: the outer (current) circle shrinks toward the inner (next safe) one.
         GameObject poison = Build.Go("PoisonCircle");
@@ -59,7 +61,6 @@ public static partial class GameScenes
         circles.circleR = new[] { 300, 180, 100, 50, 20 };                    // stand-in values
         circles.speedvalues = new[] { 0.02f, 0.03f, 0.04f, 0.05f, 0.06f };
         circles.waitTimeMax = 60;
-        circles.waitTime = 60;
 
         GameObject camera = Build.Go("MainCamera");
         camera.tag = "MainCamera";
@@ -154,6 +155,7 @@ public static partial class GameScenes
 
         GameObject ai = Build.Go("TestAI");
         View(ai, 4);
+        Col(ai, 0.5f, false);
         ai.AddComponent<Animator>();
         ai.AddComponent<LiveAnimation>();
         ai.AddComponent<TestAI>()._nav = ai.AddComponent<NavMeshAgent>();
@@ -201,9 +203,11 @@ public static partial class GameScenes
         T house = go.AddComponent<T>();
         Col(go, 8, true).gameObject.layer = 12;   // stand-in size; layer 12 is skipped by the weapons' rays
         house.ceiling = Mesh("Ceiling", go);
-        house.createPropPoints = new[] { Build.Go("PropPoint1", go).transform, Build.Go("PropPoint2", go).transform };
-        house.createPropPoints[0].localPosition = new Vector3(2, 0, 2);
-        house.createPropPoints[1].localPosition = new Vector3(-2, 0, -2);
+        house.createPropPoints = new Transform[4];
+        for (int i = 0; i < 4; i++)
+        {
+            house.createPropPoints[i] = Point("PropPoint" + i, go, new Vector3(i % 2 * 6 - 3, 0, i / 2 * 6 - 3), 0);
+        }
         return house;
     }
 

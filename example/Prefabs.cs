@@ -73,7 +73,7 @@ public static partial class GameScenes
         go.layer = 10;   // "Player"
         go.AddComponent<PhotonView>();
         go.AddComponent<PhotonTransformView>();
-        go.AddComponent<CharacterController>().radius = 2.1f;   // stand-in size: the swords' rays run at y = 2
+        go.AddComponent<CharacterController>().radius = 2.5f;   // stand-in size: the swords' rays run at y = 2
         go.AddComponent<Animator>();
         go.AddComponent<AudioSource>();
         go.AddComponent<AudioListener>().enabled = false;   // the local player's is switched on

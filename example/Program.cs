@@ -4,6 +4,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -27,14 +28,15 @@ public static class Program
                 continue;
             }
             Console.WriteLine("> " + line);
-            string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            // Words split at spaces; "a quoted path or text" is one word.
+            string[] words = Regex.Matches(line, "\"([^\"]*)\"|\\S+").Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Value).ToArray();
             if (words[0] != "device")
             {
                 LoadFirstScene();
             }
             try
             {
-                Run(words, line);
+                Run(words);
             }
             catch (Exception e)
             {
@@ -56,7 +58,7 @@ public static class Program
         }
     }
 
-    static void Run(string[] w, string line)
+    static void Run(string[] w)
     {
         switch (w[0])
         {
@@ -70,8 +72,8 @@ public static class Program
                 Console.WriteLine("scene: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
                 foreach (GameObject go in Host.Objects())
                 {
-                    Text text = go.activeInHierarchy ? go.GetComponent<Text>() : null;
-                    InputField field = go.activeInHierarchy ? go.GetComponent<InputField>() : null;
+                    Text text = go.activeInHierarchy ? Comp<Text>(go) : null;
+                    InputField field = go.activeInHierarchy ? Comp<InputField>(go) : null;
                     if (text != null && text.enabled && !string.IsNullOrEmpty(text.text))
                     {
                         Console.WriteLine(Host.Path(go) + ": " + text.text.Replace("\n", "\\n"));
@@ -91,23 +93,22 @@ public static class Program
             case "press":
                 GameObject pressed = Get(w[1]);
                 Pointer<IPointerDownHandler>(pressed, h => h.OnPointerDown(new PointerEventData(null)));
-                Run(new[] { "wait", w[2] }, line);
+                Run(new[] { "wait", w[2] });
                 Pointer<IPointerUpHandler>(pressed, h => h.OnPointerUp(new PointerEventData(null)));
                 Pointer<IPointerClickHandler>(pressed, h => h.OnPointerClick(new PointerEventData(null)));
                 break;
             case "type":
-                string typed = line.Substring(line.IndexOf(w[1]) + w[1].Length + 1);
-                Get(w[1]).GetComponent<InputField>().text = typed.Length > 1 && typed.StartsWith("\"") && typed.EndsWith("\"") ? typed.Substring(1, typed.Length - 2) : typed;
+                Comp<InputField>(Get(w[1])).text = string.Join(" ", w.Skip(2));
                 break;
             case "set":
                 GameObject target = Get(w[1]);
-                if (target.GetComponent<Dropdown>() != null)
+                if (Comp<Dropdown>(target) != null)
                 {
-                    target.GetComponent<Dropdown>().value = int.Parse(w[2]);
+                    Comp<Dropdown>(target).value = int.Parse(w[2]);
                 }
                 else
                 {
-                    target.GetComponent<Slider>().value = Float(w[2]);
+                    Comp<Slider>(target).value = Float(w[2]);
                 }
                 break;
             case "stick":
@@ -126,7 +127,7 @@ public static class Program
                 Host.MouseClick();
                 break;
             case "gui":
-                Host.Gui(line.Substring(4));
+                Host.Gui(string.Join(" ", w.Skip(1)));
                 break;
             case "meet":
                 string message = w.Length > 3 ? (w[3] == "stay" ? "Stay" : "Exit") : "Enter";
@@ -176,12 +177,12 @@ public static class Program
         Pointer<IPointerDownHandler>(go, h => h.OnPointerDown(new PointerEventData(null)));
         Pointer<IPointerUpHandler>(go, h => h.OnPointerUp(new PointerEventData(null)));
         Pointer<IPointerClickHandler>(go, h => h.OnPointerClick(new PointerEventData(null)));
-        Button button = go.GetComponent<Button>();
+        Button button = Comp<Button>(go);
         if (button != null && button.enabled && button.interactable)
         {
             button.onClick.Invoke();
         }
-        Toggle toggle = go.GetComponent<Toggle>();
+        Toggle toggle = Comp<Toggle>(go);
         if (toggle != null)
         {
             toggle.isOn = !toggle.isOn;
@@ -199,8 +200,8 @@ public static class Program
     // A physics contact: trigger messages when either collider is a trigger, else a collision.
     static void Meet(GameObject a, GameObject b, string phase)
     {
-        Collider other = b.GetComponent<Collider>();
-        Collider self = a.GetComponent<Collider>();
+        Collider other = Comp<Collider>(b);
+        Collider self = Comp<Collider>(a);
         if ((other != null && other.isTrigger) || (self != null && self.isTrigger))
         {
             a.SendMessage("OnTrigger" + phase, other, SendMessageOptions.DontRequireReceiver);
@@ -209,6 +210,12 @@ public static class Program
         {
             a.SendMessage("OnCollisionEnter", new Collision(b), SendMessageOptions.DontRequireReceiver);
         }
+    }
+
+    // The component if the object has one: the plural form never adds one to a blank placeholder.
+    static T Comp<T>(GameObject go) where T : Component
+    {
+        return go.GetComponents<T>().FirstOrDefault();
     }
 
     static float Float(string s)

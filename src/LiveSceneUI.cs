@@ -115,6 +115,8 @@ public class LiveSceneUI : MonoBehaviour {
         ScoreExtensions.SetScore(PhotonNetwork.player, 0);
         TeamExtensions.SetTeam(PhotonNetwork.player, PunTeams.Team.none);
         fastJoin = true;
+        // LiveFastJoin joins from OnConnectedToMaster, which PUN sends only without autoJoinLobby.
+        PhotonNetwork.autoJoinLobby = false;
         PhotonNetwork.LeaveRoom();
     }
     /// <summary>

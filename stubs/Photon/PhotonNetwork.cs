@@ -85,11 +85,15 @@ public static class PhotonNetwork
 
     static void ToMaster()
     {
-        Later("OnConnectedToMaster");
+        // As PUN: OnConnectedToMaster only without autoJoinLobby, else OnJoinedLobby.
         if (autoJoinLobby)
         {
             insideLobby = true;
             Later("OnJoinedLobby");
+        }
+        else
+        {
+            Later("OnConnectedToMaster");
         }
     }
 

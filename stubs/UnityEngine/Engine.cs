@@ -1,4 +1,4 @@
-// Stand-in for Unity (UnityEngine): Time, Debug, Application, PlayerPrefs, SystemInfo, Screen, Input, GUI, Resources, SceneManager, attributes.
+// Stand-in for Unity (UnityEngine): Time, Debug, Application, PlayerPrefs, SystemInfo, Input, GUI, Resources, SceneManager, attributes.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -9,36 +9,20 @@ namespace UnityEngine
     {
         public static float time { get { return Host.frame / 30f; } }
         public static float deltaTime { get { return 1f / 30f; } }
-        public static float unscaledDeltaTime { get { return 1f / 30f; } }
         public static float fixedDeltaTime { get { return 1f / 30f; } set { } }
-        public static float realtimeSinceStartup { get { return time; } }
-        public static float unscaledTime { get { return time; } }
-        public static int frameCount { get { return Host.frame; } }
-        public static float timeScale = 1;
     }
 
     public static class Debug
     {
         static string Text(object m) { return m == null ? "Null" : m.ToString(); }
         public static void Log(object message) { Console.WriteLine(Text(message)); }
-        public static void Log(object message, Object context) { Log(message); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + Text(message)); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
-        public static void LogError(object message) { Console.WriteLine("Error: " + Text(message)); }
-        public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogException(Exception e) { Host.LogException(e); }
+        public static void LogWarning(object message, Object context = null) { Console.WriteLine("Warning: " + Text(message)); }
+        public static void LogError(object message, Object context = null) { Console.WriteLine("Error: " + Text(message)); }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0) { }
     }
 
     public static class Application
     {
-        public static bool isPlaying { get { return true; } }
-        public static bool isMobilePlatform { get { return false; } }
-        public static bool runInBackground = true;
-        public static int targetFrameRate = 30;
-        public static string version = "1.0";
-        public static string productName = "Game";
         public static void Quit()
         {
             Host.quit = true;
@@ -60,23 +44,12 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { prefs[key] = value; }
         public static void SetFloat(string key, float value) { prefs[key] = value; }
         public static void SetString(string key, string value) { prefs[key] = value; }
-        public static bool HasKey(string key) { return prefs.ContainsKey(key); }
-        public static void DeleteKey(string key) { prefs.Remove(key); }
         public static void DeleteAll() { prefs.Clear(); }
-        public static void Save() { }
     }
 
     public static class SystemInfo
     {
         public static string deviceUniqueIdentifier = "device-local";
-        public static string deviceModel = "stand-in";
-        public static string operatingSystem = Environment.OSVersion.ToString();
-    }
-
-    public static class Screen
-    {
-        public static int width = 1280;
-        public static int height = 720;
     }
 
     public enum KeyCode
@@ -107,7 +80,6 @@ namespace UnityEngine
         internal static HashSet<KeyCode> nextDown = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
         internal static bool nextMouse, mouse;
         public static List<Touch> touchList = new List<Touch>();
-        public static Vector3 mousePosition;
         internal static void NextFrame()
         {
             up = down;
@@ -126,20 +98,15 @@ namespace UnityEngine
         }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-        public static bool GetKey(KeyCode key) { return down.Contains(key); }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouse; }
-        public static bool GetMouseButton(int button) { return button == 0 && mouse; }
-        public static bool GetMouseButtonUp(int button) { return false; }
         public static int touchCount { get { return touchList.Count; } }
         public static Touch GetTouch(int index) { return touchList[index]; }
-        public static float GetAxis(string axisName) { return 0; }
     }
 
     public static class GUI
     {
         // true once for a label given to Host.Gui
         public static bool Button(Rect position, string text) { return Host.guiPresses.Remove(text); }
-        public static void Label(Rect position, string text) { }
     }
 
     public static class Resources
@@ -167,7 +134,6 @@ namespace UnityEngine
             }
             return o;
         }
-        public static void UnloadUnusedAssets() { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
@@ -187,27 +153,10 @@ namespace UnityEngine
     {
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
-    public class SerializeField : Attribute
-    {
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public class HeaderAttribute : Attribute
-    {
-        public HeaderAttribute(string header) { }
-    }
-
     [AttributeUsage(AttributeTargets.Class)]
     public class AddComponentMenu : Attribute
     {
         public AddComponentMenu(string menuName) { }
-    }
-
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public class RequireComponent : Attribute
-    {
-        public RequireComponent(Type type) { }
     }
 }
 
@@ -220,8 +169,6 @@ namespace UnityEngine.SceneManagement
         readonly string sceneName;
         public Scene(string name) { sceneName = name; }
         public string name { get { return sceneName; } }
-        public bool isLoaded { get { return sceneName != null; } }
-        public bool IsValid() { return sceneName != null; }
     }
 
     public static class SceneManager
@@ -229,7 +176,6 @@ namespace UnityEngine.SceneManagement
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
         // Carried out at the end of the current frame (at once outside a frame).
         public static void LoadScene(string sceneName) { Host.RequestScene(sceneName); }
-        public static void LoadScene(string sceneName, LoadSceneMode mode) { Host.RequestScene(sceneName); }
         public static Scene GetActiveScene() { return new Scene(Host.activeScene); }
         internal static void RaiseLoaded(Scene scene)
         {

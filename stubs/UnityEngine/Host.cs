@@ -31,15 +31,21 @@ namespace UnityEngine
 
         public static GameObject Find(string path)
         {
+            // Active objects first; a name may itself hold '/' (network objects are named by prefab path).
             string[] parts = path.Trim('/').Split('/');
+            GameObject found = null;
             foreach (GameObject g in live)
             {
-                if (!g.destroyed && Host.EndsWith(g, parts, true))
+                if (!g.destroyed && (found == null || g.activeInHierarchy) && (Host.EndsWith(g, parts, true) || Path(g) == path))
                 {
-                    return g;
+                    if (g.activeInHierarchy)
+                    {
+                        return g;
+                    }
+                    found = g;
                 }
             }
-            return null;
+            return found;
         }
         public static string Path(GameObject go)
         {
@@ -125,7 +131,7 @@ namespace UnityEngine
             }
             activeScene = name;
             Build(() => { build(); return null; });
-            Guard(() => SceneManager.RaiseLoaded(new Scene(name)), "sceneLoaded");
+            Guard(() => SceneManager.RaiseLoaded(new Scene(name)));
         }
         // Runs a builder with Awake calls deferred until the outermost builder returns.
         static GameObject Build(Func<GameObject> build)
@@ -506,14 +512,14 @@ namespace UnityEngine
                 }
             }
         }
-        // OnApplicationQuit and other engine messages to every awake behaviour on an active object.
-        internal static void SendToAll(string method, params object[] args)
+        // OnApplicationQuit to every awake behaviour on an active object.
+        internal static void SendToAll(string method)
         {
             foreach (MonoBehaviour mb in Behaviours())
             {
                 if (!mb.destroyed && mb.awoken && mb.go.activeInHierarchy)
                 {
-                    Call(mb, method, args.Length > 0, args.Length > 0 ? args[0] : null);
+                    Call(mb, method, false, null);
                 }
             }
         }
@@ -564,14 +570,14 @@ namespace UnityEngine
                 return false;
             }
             object r = null;
-            Guard(() => r = m.Invoke(target, m.GetParameters().Length == 1 ? new object[] { arg } : null), name);
+            Guard(() => r = m.Invoke(target, m.GetParameters().Length == 1 ? new object[] { arg } : null));
             if (r is IEnumerator && target is MonoBehaviour)
             {
                 StartCoroutine((MonoBehaviour)target, (IEnumerator)r);
             }
             return true;
         }
-        internal static void Guard(Action a, string where)
+        internal static void Guard(Action a)
         {
             try
             {
@@ -617,7 +623,7 @@ namespace UnityEngine
             {
                 IEnumerator top = c.stack.Peek();
                 bool moved = false, failed = true;
-                Guard(() => { moved = top.MoveNext(); failed = false; }, "coroutine");
+                Guard(() => { moved = top.MoveNext(); failed = false; });
                 if (failed)
                 {
                     break;
@@ -660,21 +666,6 @@ namespace UnityEngine
                 }
             }
         }
-        internal static IEnumerator Invoker(MonoBehaviour mb, string method, float time, float repeat)
-        {
-            routines[routines.Count - 1].invoke = method;
-            yield return new WaitForSeconds(time);
-            while (true)
-            {
-                Call(mb, method, false, null);
-                if (repeat < 0)
-                {
-                    yield break;
-                }
-                yield return new WaitForSeconds(repeat);
-            }
-        }
-
         // --- components ---
         internal static Component AddForBlank(GameObject g, Type type)
         {

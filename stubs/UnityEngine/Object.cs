@@ -2,14 +2,10 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
-    [Flags]
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
 
     public class Object
     {
@@ -17,10 +13,8 @@ namespace UnityEngine
         readonly int id = ++nextId;
         internal bool destroyed;
         string objName = "";
-        public HideFlags hideFlags;
 
         public virtual string name { get { return objName; } set { objName = value; } }
-        public int GetInstanceID() { return id; }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
         public override bool Equals(object o) { return ReferenceEquals(this, o); }
         public override int GetHashCode() { return id; }
@@ -56,7 +50,6 @@ namespace UnityEngine
                 Host.pendingDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
             }
         }
-        public static void DestroyImmediate(Object obj) { Host.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target is Component ? ((Component)target).gameObject : null);
@@ -188,10 +181,8 @@ namespace UnityEngine
             return blank ? Host.AddForBlank(this, type) : null;
         }
         public T[] GetComponents<T>() { return Host.Collect<T>(this, false, true, true); }
-        public Component[] GetComponents(Type type) { return Host.Collect(this, type, false, true, true); }
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
             Component[] all = Host.Collect(this, type, true, includeInactive, false);
@@ -203,7 +194,6 @@ namespace UnityEngine
         }
         public T[] GetComponentsInChildren<T>() { return Host.Collect<T>(this, true, false, true); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return Host.Collect<T>(this, true, includeInactive, true); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return Host.Collect(this, type, true, includeInactive, true); }
         public T GetComponentInParent<T>()
         {
             for (Transform t = transform; (object)t != null; t = t.parentT)
@@ -244,13 +234,6 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
             }
         }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (Component t in GetComponentsInChildren<Transform>())
-            {
-                t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-            }
-        }
 
         // active objects only; "a/b" matches by the end of the path, "/a/b" from a root
         public static GameObject Find(string name)
@@ -269,12 +252,6 @@ namespace UnityEngine
         {
             return Host.live.FindAll(g => !g.destroyed && g.tag == tag && g.activeInHierarchy).ToArray();
         }
-        public static GameObject FindWithTag(string tag)
-        {
-            GameObject[] all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
-        }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
     }
 
     public class Component : Object
@@ -286,7 +263,6 @@ namespace UnityEngine
         public string tag { get { return go.tag; } set { go.tag = value; } }
         public bool CompareTag(string t) { return go.tag == t; }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
@@ -296,7 +272,6 @@ namespace UnityEngine
         public void SendMessage(string methodName) { go.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName, object value = null) { go.BroadcastMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -314,7 +289,6 @@ namespace UnityEngine
                 }
             }
         }
-        public bool isActiveAndEnabled { get { return enabledFlag && go.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -322,55 +296,11 @@ namespace UnityEngine
         internal bool awoken, started;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
-        public Coroutine StartCoroutine(string methodName)
-        {
-            MethodInfo m = Host.FindMethod(GetType(), methodName, 0, null);
-            return m == null ? null : StartCoroutine((IEnumerator)m.Invoke(this, null));
-        }
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-            {
-                routine.done = true;
-            }
-        }
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in Host.routines)
-            {
-                if (c.owner == this && c.stack.Count > 0 && c.stack.ToArray()[c.stack.Count - 1] == routine)
-                {
-                    c.done = true;
-                }
-            }
-        }
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in Host.routines)
             {
-                if (c.owner == this)
-                {
-                    c.done = true;
-                }
-            }
-        }
-        public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { StartCoroutine(Host.Invoker(this, methodName, time, repeatRate)); }
-        public void CancelInvoke()
-        {
-            foreach (Coroutine c in Host.routines)
-            {
-                if (c.owner == this && c.invoke != null)
-                {
-                    c.done = true;
-                }
-            }
-        }
-        public void CancelInvoke(string methodName)
-        {
-            foreach (Coroutine c in Host.routines)
-            {
-                if (c.owner == this && c.invoke == methodName)
+                if (ReferenceEquals(c.owner, this))
                 {
                     c.done = true;
                 }
@@ -397,6 +327,5 @@ namespace UnityEngine
         internal float waitUntil;
         internal int resumeFrame;
         internal Coroutine waitFor;
-        internal string invoke;   // method name when made by Invoke/InvokeRepeating
     }
 }

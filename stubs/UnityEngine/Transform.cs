@@ -30,15 +30,10 @@ namespace UnityEngine
             get { return (object)parentT == null ? localRotation : parentT.rotation * localRotation; }
             set { localRotation = (object)parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
         }
-        public Vector3 lossyScale
-        {
-            get { return (object)parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); }
-        }
+        public Vector3 lossyScale { get { return (object)parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); } }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
+        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -51,12 +46,6 @@ namespace UnityEngine
             return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));
         }
         static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-
-        public void Translate(Vector3 t) { Translate(t, Space.Self); }
-        public void Translate(Vector3 t, Space space) { position += space == Space.World ? t : rotation * t; }
-        public void Rotate(Vector3 euler) { Rotate(euler, Space.Self); }
         public void Rotate(Vector3 euler, Space space)
         {
             Quaternion q = Quaternion.Euler(euler);
@@ -67,15 +56,6 @@ namespace UnityEngine
             else
             {
                 rotation = q * rotation;
-            }
-        }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-        public void LookAt(Transform target) { LookAt(target.position); }
-        public void LookAt(Vector3 worldPosition)
-        {
-            if (worldPosition != position)
-            {
-                rotation = Quaternion.LookRotation(worldPosition - position);
             }
         }
 
@@ -107,14 +87,6 @@ namespace UnityEngine
             }
             Host.ActiveChanged(go, was);
         }
-        public void DetachChildren()
-        {
-            foreach (Transform c in children.ToArray())
-            {
-                c.SetParent(null);
-            }
-        }
-        public int GetSiblingIndex() { return (object)parentT == null ? 0 : parentT.children.IndexOf(this); }
         public void SetSiblingIndex(int index)
         {
             if ((object)parentT != null)
@@ -122,19 +94,6 @@ namespace UnityEngine
                 parentT.children.Remove(this);
                 parentT.children.Insert(Mathf.Clamp(index, 0, parentT.children.Count), this);
             }
-        }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; (object)t != null; t = t.parentT)
-            {
-                if ((object)t == (object)p)
-                {
-                    return true;
-                }
-            }
-            return false;
         }
 
         // Path lookup "a/b/c"; a missing step is made as a blank placeholder child.
@@ -166,12 +125,5 @@ namespace UnityEngine
     {
         public Vector2 anchoredPosition;
         public Vector2 sizeDelta = new Vector2(100, 100);
-        public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
-        public Vector2 pivot = new Vector2(0.5f, 0.5f);
-        public Vector2 offsetMin;
-        public Vector2 offsetMax;
-        public Vector3 anchoredPosition3D { get { return new Vector3(anchoredPosition.x, anchoredPosition.y, localPosition.z); } set { anchoredPosition = value; } }
-        public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
     }
 }
