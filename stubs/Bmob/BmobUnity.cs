@@ -1,4 +1,5 @@
-// Stand-in for the Bmob SDK (cn.bmob.api, response, exception, tools): BmobUnity answers at once from the in-process store.
+// Stand-in for the Bmob SDK (cn.bmob.api, response, exception, tools): BmobUnity works on the in-process store
+// at once and answers in its next Update, as a reply from the network would come in a later frame.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -14,6 +15,16 @@ namespace cn.bmob.api
 
     public class BmobUnity : MonoBehaviour
     {
+        private Queue<Action> answers = new Queue<Action>();
+
+        void Update()
+        {
+            for (int count = answers.Count; count > 0; count--)
+            {
+                answers.Dequeue()();
+            }
+        }
+
         // For tests: forget every change and reseed the tables from the file.
         public static void ResetStore()
         {
@@ -29,7 +40,7 @@ namespace cn.bmob.api
                 item.readFields(new BmobInput(row));
                 results.Add(item);
             }
-            callback(new QueryCallbackData<T> { results = results }, null);
+            answers.Enqueue(() => callback(new QueryCallbackData<T> { results = results }, null));
         }
 
         public void Create(string tableName, BmobTable data, BmobCallback<CreateCallbackData> callback)
@@ -37,7 +48,7 @@ namespace cn.bmob.api
             BmobOutput output = new BmobOutput();
             data.write(output, true);
             IDictionary<string, object> row = BmobStore.Insert(tableName, output.fields);
-            callback(new CreateCallbackData { objectId = (string)row["objectId"], createdAt = (string)row["createdAt"] }, null);
+            answers.Enqueue(() => callback(new CreateCallbackData { objectId = (string)row["objectId"], createdAt = (string)row["createdAt"] }, null));
         }
 
         public void Update(string tableName, string objectId, BmobTable data, BmobCallback<UpdateCallbackData> callback)
@@ -47,16 +58,16 @@ namespace cn.bmob.api
             IDictionary<string, object> row = BmobStore.Update(tableName, objectId, output.fields);
             if (row == null)
             {
-                callback(null, Fail("object not found for " + tableName + "/" + objectId));
+                answers.Enqueue(() => callback(null, Fail("object not found for " + tableName + "/" + objectId)));
                 return;
             }
-            callback(new UpdateCallbackData { updatedAt = (string)row["updatedAt"] }, null);
+            answers.Enqueue(() => callback(new UpdateCallbackData { updatedAt = (string)row["updatedAt"] }, null));
         }
 
         // Cloud functions: the stand-in has none.
         public void Endpoint<T>(string eventName, BmobCallback<EndPointCallbackData<T>> callback)
         {
-            callback(null, Fail("cloud function " + eventName + " does not exist (no cloud functions on the Bmob stand-in)"));
+            answers.Enqueue(() => callback(null, Fail("cloud function " + eventName + " does not exist (no cloud functions on the Bmob stand-in)")));
         }
 
         private static BmobException Fail(string message)
