@@ -4,16 +4,27 @@ using System.IO;
 // Runs the start (the example program) as a user would: typed commands in, the screen and logs out.
 public static class Play
 {
-    public static string Run(string commands, string scene = "")
+    static readonly string dir = Path.GetDirectoryName(typeof(Program).Assembly.Location);
+
+    // Commands are separated by "; ". tables: data/tables.json with each (old, new) pair replaced.
+    public static string Run(string commands, string scene = "", params string[] tables)
     {
-        string game = Path.Combine(Path.GetDirectoryName(typeof(Program).Assembly.Location), "Game.dll");
-        ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + game + "\" " + scene)
+        ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(dir, "Game.dll") + "\" " + scene)
         {
             RedirectStandardInput = true,
             RedirectStandardOutput = true,
-            UseShellExecute = false,
+            StandardOutputEncoding = System.Text.Encoding.UTF8,
         };
-        start.StandardOutputEncoding = System.Text.Encoding.UTF8;
+        if (tables.Length > 0)
+        {
+            string json = File.ReadAllText(Path.Combine(dir, "data/tables.json"));
+            for (int i = 0; i < tables.Length; i += 2)
+            {
+                json = json.Replace(tables[i], tables[i + 1]);
+            }
+            start.Environment["BMOB_TABLES"] = Path.GetTempFileName();
+            File.WriteAllText(start.Environment["BMOB_TABLES"], json);
+        }
         using (Process process = Process.Start(start))
         {
             process.StandardInput.Write(commands.Replace("; ", "\n") + "\n");
