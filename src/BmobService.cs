@@ -23,12 +23,7 @@ public class BmobService : BaseService
     public override void Init()
     {
         base.Init();
-        GameObject go = ServiceManager.GetInsctance().gameObject;
-        bmobUnity = go.GetComponent<BmobUnity>();
-        if (bmobUnity == null)
-        {
-            bmobUnity = go.AddComponent<BmobUnity>();
-        }
+        bmobUnity = ServiceManager.GetInsctance().GetComponent<BmobUnity>();
     }
 
     #region 通用
