@@ -106,7 +106,7 @@ public static partial class GameScenes
         sceneUi.joystickAttackOpenBtn = Build.Go("JoystickAttackOpen", hud);
         sceneUi.joystickAttackCloseBtn = Build.Go("JoystickAttackClose", hud);
         Btn("LeaveBtn", hud, sceneUi.LeaveRoomButton);
-        Btn("FastJoinBtn", hud, sceneUi.FastJoinRandomRoom);
+        Btn("GameOverUI/FastJoinBtn", canvas, sceneUi.FastJoinRandomRoom);
 
         GameObject setting = Build.Go("Setting", canvas);
         LiveSettingUI settingUi = setting.AddComponent<LiveSettingUI>();

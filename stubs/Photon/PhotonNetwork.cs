@@ -225,7 +225,7 @@ public static class PhotonNetwork
             return false;
         }
         ExitRoom();
-        ToMaster();
+        Later(ToMaster);   // back on master a frame after OnLeftRoom, as PUN's server switch takes time
         return true;
     }
 
