@@ -154,7 +154,9 @@ public static partial class GameScenes
                 go.AddComponent<AudioSource>();
                 go.AddComponent<PhotonTransformView>();
                 ((LiveWeaponThrows)weapon).audio1 = Clip("ThrowHit");
-                ((LiveWeaponThrows)weapon).countDownTimeMax = 3;   // stand-in value
+                ((LiveWeaponThrows)weapon).countDownTimeMax = 3;   // stand-in values; the throw lands about 10 ahead
+                ((LiveWeaponThrows)weapon).forceForward = 6;
+                ((LiveWeaponThrows)weapon).forceUp = 8;
             }
             return go;
         });

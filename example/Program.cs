@@ -82,6 +82,16 @@ public static class Program
                     {
                         Console.WriteLine(Host.Path(go) + ": [" + field.text + "]");
                     }
+                    // Bars with their value and place; network objects (players, pickups, effects) with their place.
+                    Slider bar = go.activeInHierarchy ? Comp<Slider>(go) : null;
+                    if (bar != null)
+                    {
+                        Console.WriteLine(Host.Path(go) + ": " + bar.value.ToString("0.00", CultureInfo.InvariantCulture) + " at " + go.transform.position);
+                    }
+                    if (go.activeInHierarchy && go.transform.parent == null && Comp<PhotonView>(go) != null)
+                    {
+                        Console.WriteLine(Host.Path(go) + " at " + go.transform.position);
+                    }
                 }
                 break;
             case "scene":

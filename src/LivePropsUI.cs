@@ -92,8 +92,8 @@ public class LivePropsUI : MonoBehaviour
     /// <summary>
     /// 包裹中当前选择的物品的ID
     /// </summary>
-    private string choosePropId;
-    private string chooseWeaponId;
+    private string choosePropId = string.Empty;
+    private string chooseWeaponId = string.Empty;
 
     private GameObject dropBtn;
     private GameObject useBtn;

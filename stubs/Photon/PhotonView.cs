@@ -56,8 +56,13 @@ public class PhotonView : Photon.MonoBehaviour
         PhotonNetwork.Rpc(this, methodName, parameters, buffered, here);
     }
 
+    // One sent to another client is logged: that client is the example's part.
     public void RPC(string methodName, PhotonPlayer targetPlayer, params object[] parameters)
     {
+        if (targetPlayer != null && targetPlayer.ID != PhotonNetwork.player.ID)
+        {
+            Debug.Log("RPC " + methodName + "(" + string.Join(", ", parameters) + ") to " + targetPlayer.NickName);
+        }
         PhotonNetwork.Rpc(this, methodName, parameters, false, targetPlayer != null && targetPlayer.ID == PhotonNetwork.player.ID);
     }
 }

@@ -81,6 +81,7 @@ namespace UnityEngine
             Input.NextFrame();
             RunStarts();
             Broadcast("FixedUpdate");
+            Physics.Step();
             Broadcast("Update");
             StepCoroutines();
             Broadcast("LateUpdate");

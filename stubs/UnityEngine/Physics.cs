@@ -1,4 +1,4 @@
-// Stand-in for Unity (UnityEngine): physics as spheres. Colliders are spheres (radius) at their transform; no simulation.
+// Stand-in for Unity (UnityEngine): physics as spheres. Colliders are spheres (radius) at their transform; rigidbodies fly, nothing collides.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -30,7 +30,7 @@ namespace UnityEngine
         }
     }
 
-    // Keeps its values; nothing is simulated.
+    // Unless kinematic, moves by its velocity under gravity after FixedUpdate; stops on the ground (y = 0).
     public class Rigidbody : Component
     {
         public Vector3 velocity;
@@ -123,6 +123,30 @@ namespace UnityEngine
             }
             return found;
         }
+
+        // After FixedUpdate: each rigidbody's step.
+        internal static void Step()
+        {
+            foreach (GameObject g in Host.live)
+            {
+                foreach (Component c in g.components)
+                {
+                    Rigidbody body = c as Rigidbody;
+                    if (body != null && !body.isKinematic && !g.destroyed && g.activeInHierarchy)
+                    {
+                        body.velocity.y -= 9.81f * Time.fixedDeltaTime;
+                        Vector3 p = g.transform.position + body.velocity * Time.fixedDeltaTime;
+                        if (p.y <= 0)
+                        {
+                            p.y = 0;
+                            body.velocity = Vector3.zero;
+                        }
+                        g.transform.position = p;
+                    }
+                }
+            }
+        }
+
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers)
         {
             return Colliders(layerMask).FindAll(c => Vector3.Distance(c.transform.position, position) <= radius + c.radius).ToArray();
