@@ -1,0 +1,71 @@
+using Xunit;
+
+public class CircleTests
+{
+    const string ToMatch = "wait 1; type Canvas/LauncherView/Btns/InputName/InputField abc; click Canvas/LauncherView/Btns/InputName/EnterName; wait 1; click Canvas/LauncherView/Btns/MatchingBtn; wait 1; join Bob; wait 11; ";
+    const string Bar = "Canvas/LivePlayerUI(Clone)/";
+
+    [Fact]
+    public void OutsideTheShrunkCircleStrengthGoesThenHealth()
+    {
+        string screen = Play.Run(ToMatch + "spawn Bob Player/LivePlayer 0 0; rpc Bob 1 ChangePlayerCountRPC 1; wait 35; show; stick MoveJoystick 1 0; wait 61; show; wait 23; stick MoveJoystick 0 0; "
+            + "wait 25; show; wait 6; show; stick MoveJoystick -1 0; wait 8; stick MoveJoystick 0 0; wait 1; show; wait 2; show");
+        string[] shows = screen.Split("\nscene: ");
+        Assert.Contains("ErrorMessage: 安全区已刷新，毒圈还有60秒开始扩散。", shows[1]);
+        Assert.Contains("ErrorMessage: 毒圈开始扩散，请尽快进入白圈内。", shows[2]);
+        Assert.Contains("缩圈完毕", shows[2]);
+        Assert.Contains(Bar + "Health: 1.00", shows[3]);
+        Assert.Contains(Bar + "Strength: 0.56", shows[3]);
+        Assert.Contains(Bar + "Health: 0.59", shows[4]);
+        Assert.Contains(Bar + "Strength: 0.00", shows[4]);
+        Assert.Contains(Bar + "Health: 0.16", shows[5]);
+        Assert.Contains(Bar + "Health: 0.16", shows[6]);
+    }
+
+    [Fact]
+    public void LeavingReturnsToTheMenuAndTheSettingsAreKept()
+    {
+        string screen = Play.Run(ToMatch + "click Canvas/Setting/SettingBtn; wait 0.1; show; set Canvas/Setting/SettingUI/AreaSlider 0.7; set Canvas/Setting/SettingUI/RotationSlider 8; click Canvas/Tool/mic; click Canvas/Tool/mic/Child/Btn2; "
+            + "click Canvas/HUD/LeaveBtn; show; click Canvas/ConfirmBox/Background/Yes; wait 2; show; click Canvas/LauncherView/Btns/MatchingBtn; wait 1; join Carol; wait 11; click Canvas/Setting/SettingBtn; wait 0.1; show");
+        string[] shows = screen.Split("\nscene: ");
+        Assert.Contains("Canvas/Setting/SettingUI/AreaSlider: 0.45", shows[1]);
+        Assert.Contains("Canvas/Setting/SettingUI/RotationSlider: 6.00", shows[1]);
+        Assert.Contains("Sound: Speak2 (Player/LivePlayer)", screen);
+        Assert.Contains("是否退出当前房间？", shows[2]);
+        Assert.StartsWith("Launcher", shows[3]);
+        Assert.StartsWith("GameSceneBig", shows[4]);
+        Assert.Contains("Canvas/Setting/SettingUI/AreaSlider: 0.70", shows[4]);
+        Assert.Contains("Canvas/Setting/SettingUI/RotationSlider: 8.00", shows[4]);
+    }
+
+    [Fact]
+    public void ALostConnectionRejoinsTheMatchWithItsState()
+    {
+        string screen = Play.Run(ToMatch + "meet Player/LivePlayer Net_Pickup/PropsFood; stick MoveJoystick 1 0; wait 1; stick MoveJoystick 0 0; rpc Bob 1001 RPCBeHit 0.3 1 Bob; wait 1; show; drop; wait 1; show; click Canvas/ConfirmBox/Background/Yes; wait 3; show");
+        string[] shows = screen.Split("\nscene: ");
+        string place = shows[1].Substring(shows[1].IndexOf(Bar + "Health: "));
+        place = place.Substring(0, place.IndexOf('\n'));
+        Assert.Contains(Bar + "Health: 0.70", place);
+        Assert.StartsWith("Launcher", shows[2]);
+        Assert.Contains("是否重新加入游戏？", shows[2]);
+        Assert.StartsWith("GameSceneBig", shows[3]);
+        Assert.Contains(place, shows[3]);
+        Assert.Contains("Canvas/Tool/ListTool/Food/Name: 食物", shows[3]);
+    }
+
+    [Fact]
+    public void NoToRejoiningStaysInTheMenu()
+    {
+        string screen = Play.Run(ToMatch + "drop; wait 1; click Canvas/ConfirmBox/Background/No; drop; wait 2; show");
+        Assert.DoesNotContain("Background/Remark: 是否重新加入游戏？", screen.Substring(screen.LastIndexOf("scene: ")));
+        Assert.Contains("scene: Launcher", screen);
+    }
+
+    [Fact]
+    public void FastJoinAfterDeathStartsANewMatch()
+    {
+        string screen = Play.Run(ToMatch + "rpc Bob 1001 RPCBeHit 0.99 1 Bob; wait 1; click Canvas/GameOverUI/FastJoinBtn; wait 2; show");
+        Assert.Contains("scene: GameScene\n", screen);
+        Assert.Contains("创建一个新玩家，场景名GameScene\n", screen);
+    }
+}
