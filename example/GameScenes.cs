@@ -102,7 +102,8 @@ public static partial class GameScenes
         sceneUi.kill_LiveText = Build.Add<Text>("KillLive", hud);
         sceneUi.killText = Build.Add<Text>("KillMessage", hud);
         sceneUi.tipMessageText = Build.Add<Text>("Tip", hud);
-        sceneUi.tipMessageText.gameObject.AddComponent<TextSpacing>()._textSpacing = 2;   // stand-in value
+        sceneUi.tipMessageText.text = "小心毒圈";   // stand-in values: the scrolling tip and its spacing
+        sceneUi.tipMessageText.gameObject.AddComponent<TextSpacing>()._textSpacing = 2;
         sceneUi.joystickAttackOpenBtn = Build.Go("JoystickAttackOpen", hud);
         sceneUi.joystickAttackCloseBtn = Build.Go("JoystickAttackClose", hud);
         Btn("LeaveBtn", hud, sceneUi.LeaveRoomButton);

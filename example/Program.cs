@@ -76,7 +76,7 @@ public static class Program
                     InputField field = go.activeInHierarchy ? Comp<InputField>(go) : null;
                     if (text != null && text.enabled && !string.IsNullOrEmpty(text.text))
                     {
-                        Console.WriteLine(Host.Path(go) + ": " + text.text.Replace("\n", "\\n"));
+                        Console.WriteLine(Host.Path(go) + ": " + text.text.Replace("\n", "\\n") + Glyphs(text));
                     }
                     if (field != null)
                     {
@@ -169,6 +169,23 @@ public static class Program
                 Console.WriteLine("? unknown command " + w[0]);
                 break;
         }
+    }
+
+    // A text with a mesh effect also shows where its characters' quads begin (x of each top-left corner).
+    static string Glyphs(Text text)
+    {
+        if (text.GetComponents<BaseMeshEffect>().Length == 0)
+        {
+            return "";
+        }
+        UIVertex v = new UIVertex();
+        string xs = "";
+        for (int i = 0; i < text.mesh.currentVertCount; i += 4)
+        {
+            text.mesh.PopulateUIVertex(ref v, i);
+            xs += " " + v.position.x.ToString(CultureInfo.InvariantCulture);
+        }
+        return "  (glyphs at x" + xs + ")";
     }
 
     static GameObject Get(string path)

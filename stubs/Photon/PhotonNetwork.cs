@@ -57,6 +57,7 @@ public static class PhotonNetwork
         connectionState = ConnectionState.Connecting;
         Later(() => connectionState = ConnectionState.Disconnected);
         Later("OnFailedToConnectToPhoton", DisconnectCause.ExceptionOnConnect);
+        Later("OnDisconnectedFromPhoton");   // as PUN: a failed connect is followed by OnDisconnectedFromPhoton
         return true;
     }
 

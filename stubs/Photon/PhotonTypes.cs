@@ -166,7 +166,14 @@ namespace ExitGames.Demos.DemoAnimator
     {
         public bool isAnimating;
 
-        public void StartLoaderAnimation() => isAnimating = true;
-        public void StopLoaderAnimation() => isAnimating = false;
+        public void StartLoaderAnimation() => Set(true);
+        public void StopLoaderAnimation() => Set(false);
+
+        // The spinning loader is seen as a log line.
+        void Set(bool on)
+        {
+            isAnimating = on;
+            Debug.Log(on ? "Loader: spinning" : "Loader: stopped");
+        }
     }
 }

@@ -11,13 +11,48 @@ namespace UnityEngine.UI
     public abstract class Graphic : UIBehaviour
     {
         public virtual Color color { get; set; } = Color.white;
+        public readonly VertexHelper mesh = new VertexHelper();
+
+        // As Unity's rebuild: the graphic fills its mesh, then each mesh effect on its object modifies it.
+        public void SetVerticesDirty()
+        {
+            mesh.Clear();
+            OnPopulateMesh(mesh);
+            foreach (BaseMeshEffect effect in GetComponents<BaseMeshEffect>())
+            {
+                effect.ModifyMesh(mesh);
+            }
+        }
+
+        protected virtual void OnPopulateMesh(VertexHelper vh) { }
     }
 
     public abstract class MaskableGraphic : Graphic { }
 
     public class Text : MaskableGraphic
     {
-        public virtual string text { get; set; } = "";
+        private string _text = "";
+
+        public virtual string text
+        {
+            get { return _text; }
+            set { _text = value ?? ""; SetVerticesDirty(); }
+        }
+
+        // One quad per character, a unit square each, side by side (top-left, top-right, bottom-right, bottom-left).
+        protected override void OnPopulateMesh(VertexHelper vh)
+        {
+            for (int i = 0; i < _text.Length; i++)
+            {
+                UIVertex[] quad = new UIVertex[4];
+                for (int c = 0; c < 4; c++)
+                {
+                    quad[c] = UIVertex.simpleVert;
+                    quad[c].position = new Vector3(i + (c == 1 || c == 2 ? 1 : 0), c < 2 ? 1 : 0, 0);
+                }
+                vh.AddUIVertexQuad(quad);
+            }
+        }
     }
 
     public class Image : MaskableGraphic
