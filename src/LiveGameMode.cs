@@ -96,11 +96,11 @@ public class LiveTeamMode : BaseMode
         lpm.ReLive();
         if (PhotonNetwork.player.GetTeam() == PunTeams.Team.red)
         {
-            lpm.transform.position = createPlayerPoint[0].position;
+            lpm.transform.position = createPlayerPoint[1].position;
         }
         else
         {
-            lpm.transform.position = createPlayerPoint[27].position;
+            lpm.transform.position = createPlayerPoint[28].position;
         }
 
     }
