@@ -2,13 +2,12 @@ using Xunit;
 
 public class CircleTests
 {
-    const string ToMatch = "wait 1; type Canvas/LauncherView/Btns/InputName/InputField abc; click Canvas/LauncherView/Btns/InputName/EnterName; wait 1; click Canvas/LauncherView/Btns/MatchingBtn; wait 1; join Bob; wait 11; ";
     const string Bar = "Canvas/LivePlayerUI(Clone)/";
 
     [Fact]
     public void OutsideTheShrunkCircleStrengthGoesThenHealth()
     {
-        string screen = Play.Run(ToMatch + "spawn Bob Player/LivePlayer 0 0; rpc Bob 1 ChangePlayerCountRPC 1; wait 35; show; stick MoveJoystick 1 0; wait 61; show; wait 23; stick MoveJoystick 0 0; "
+        string screen = Play.Run(Play.ToMatch + "spawn Bob Player/LivePlayer 0 0; rpc Bob 1 ChangePlayerCountRPC 1; wait 35; show; stick MoveJoystick 1 0; wait 61; show; wait 23; stick MoveJoystick 0 0; "
             + "wait 25; show; wait 6; show; stick MoveJoystick -1 0; wait 8; stick MoveJoystick 0 0; wait 1; show; wait 2; show");
         string[] shows = screen.Split("\nscene: ");
         Assert.Contains("ErrorMessage: 安全区已刷新，毒圈还有60秒开始扩散。", shows[1]);
@@ -25,7 +24,7 @@ public class CircleTests
     [Fact]
     public void LeavingReturnsToTheMenuAndTheSettingsAreKept()
     {
-        string screen = Play.Run(ToMatch + "click Canvas/Setting/SettingBtn; wait 0.1; show; set Canvas/Setting/SettingUI/AreaSlider 0.7; set Canvas/Setting/SettingUI/RotationSlider 8; click Canvas/Tool/mic; click Canvas/Tool/mic/Child/Btn2; "
+        string screen = Play.Run(Play.ToMatch + "click Canvas/Setting/SettingBtn; wait 0.1; show; set Canvas/Setting/SettingUI/AreaSlider 0.7; set Canvas/Setting/SettingUI/RotationSlider 8; click Canvas/Tool/mic; click Canvas/Tool/mic/Child/Btn2; "
             + "click Canvas/HUD/LeaveBtn; show; click Canvas/ConfirmBox/Background/Yes; wait 2; show; click Canvas/LauncherView/Btns/MatchingBtn; wait 1; join Carol; wait 11; click Canvas/Setting/SettingBtn; wait 0.1; show");
         string[] shows = screen.Split("\nscene: ");
         Assert.Contains("Canvas/Setting/SettingUI/AreaSlider: 0.45", shows[1]);
@@ -41,7 +40,7 @@ public class CircleTests
     [Fact]
     public void ALostConnectionRejoinsTheMatchWithItsState()
     {
-        string screen = Play.Run(ToMatch + "meet Player/LivePlayer Net_Pickup/PropsFood; stick MoveJoystick 1 0; wait 1; stick MoveJoystick 0 0; rpc Bob 1001 RPCBeHit 0.3 1 Bob; wait 1; show; drop; wait 1; show; click Canvas/ConfirmBox/Background/Yes; wait 3; show");
+        string screen = Play.Run(Play.ToMatch + "meet Player/LivePlayer Net_Pickup/PropsFood; stick MoveJoystick 1 0; wait 1; stick MoveJoystick 0 0; rpc Bob 1001 RPCBeHit 0.3 1 Bob; wait 1; show; drop; wait 1; show; click Canvas/ConfirmBox/Background/Yes; wait 3; show");
         string[] shows = screen.Split("\nscene: ");
         string place = shows[1].Substring(shows[1].IndexOf(Bar + "Health: "));
         place = place.Substring(0, place.IndexOf('\n'));
@@ -56,7 +55,7 @@ public class CircleTests
     [Fact]
     public void NoToRejoiningStaysInTheMenu()
     {
-        string screen = Play.Run(ToMatch + "drop; wait 1; click Canvas/ConfirmBox/Background/No; drop; wait 2; show");
+        string screen = Play.Run(Play.ToMatch + "drop; wait 1; click Canvas/ConfirmBox/Background/No; drop; wait 2; show");
         Assert.DoesNotContain("Background/Remark: 是否重新加入游戏？", screen.Substring(screen.LastIndexOf("scene: ")));
         Assert.Contains("scene: Launcher", screen);
     }
@@ -64,7 +63,7 @@ public class CircleTests
     [Fact]
     public void FastJoinAfterDeathStartsANewMatch()
     {
-        string screen = Play.Run(ToMatch + "rpc Bob 1001 RPCBeHit 0.99 1 Bob; wait 1; click Canvas/GameOverUI/FastJoinBtn; wait 2; show");
+        string screen = Play.Run(Play.ToMatch + "rpc Bob 1001 RPCBeHit 0.99 1 Bob; wait 1; click Canvas/GameOverUI/FastJoinBtn; wait 2; show");
         Assert.Contains("scene: GameScene\n", screen);
         Assert.Contains("创建一个新玩家，场景名GameScene\n", screen);
     }

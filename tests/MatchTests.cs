@@ -2,12 +2,10 @@ using Xunit;
 
 public class MatchTests
 {
-    const string ToMatch = "wait 1; type Canvas/LauncherView/Btns/InputName/InputField abc; click Canvas/LauncherView/Btns/InputName/EnterName; wait 1; click Canvas/LauncherView/Btns/MatchingBtn; ";
-
     [Fact]
     public void MatchingStartsTheMatchOnceTheTimeHasPassedWithEnoughPlayers()
     {
-        string screen = Play.Run(ToMatch + "show; wait 1; show; wait 11; show; join Bob; wait 1; show");
+        string screen = Play.Run(Play.Matching + "show; wait 1; show; wait 11; show; join Bob; wait 1; show");
         string[] shows = screen.Split("\nscene: ");
         Assert.Contains("MatchingBtn: 等待中...", shows[1]);
         Assert.Contains("MatchingBtn: 放弃匹配", shows[2]);
@@ -15,12 +13,13 @@ public class MatchTests
         Assert.StartsWith("GameSceneBig", shows[4]);
         Assert.Contains("击杀：0 -- 存活：", shows[4]);
         Assert.Contains("LivePlayerUI(Clone)/Name: abc", shows[4]);
+        Assert.Contains("Net_Pickup/", shows[4]);
     }
 
     [Fact]
     public void MatchingAgainLeavesTheRoom()
     {
-        string screen = Play.Run(ToMatch + "wait 1; click Canvas/LauncherView/Btns/MatchingBtn; wait 1; show");
+        string screen = Play.Run(Play.Matching + "wait 1; click Canvas/LauncherView/Btns/MatchingBtn; wait 1; show");
         Assert.Contains("MatchingBtn: 匹配", screen);
     }
 

@@ -3,12 +3,11 @@ using Xunit;
 public class MenuTests
 {
     const string Btns = "Canvas/LauncherView/Btns/";
-    const string NewCharacter = "wait 1; type Canvas/LauncherView/Btns/InputName/InputField \"  abc \"; click Canvas/LauncherView/Btns/InputName/EnterName; wait 1; ";
 
     [Fact]
     public void NewDeviceCreatesACharacterAndTheMenuFindsItAgain()
     {
-        string screen = Play.Run("wait 1; show; " + NewCharacter + "show; scene Launcher; wait 1; show; set Canvas/LauncherView/Btns/DropdownServer 2; click Canvas/LauncherView/Btns/ExitBtn; show; click Canvas/ConfirmBox/Background/Yes; show");
+        string screen = Play.Run("wait 1; show; wait 1; type Canvas/LauncherView/Btns/InputName/InputField \"  abc \"; click Canvas/LauncherView/Btns/InputName/EnterName; wait 1; show; scene Launcher; wait 1; show; set Canvas/LauncherView/Btns/DropdownServer 2; click Canvas/LauncherView/Btns/ExitBtn; show; click Canvas/ConfirmBox/Background/Yes; show");
         string[] shows = screen.Split("scene: Launcher");
         Assert.Contains(Btns + "Version: 版本号：2.2", shows[1]);
         Assert.Contains("Canvas/LauncherView/SystemMessageBackground/SystemMessage: 公告\\n", shows[1]);

@@ -4,6 +4,10 @@ using System.IO;
 // Runs the start (the example program) as a user would: typed commands in, the screen and logs out.
 public static class Play
 {
+    public const string NewCharacter = "wait 1; type Canvas/LauncherView/Btns/InputName/InputField abc; click Canvas/LauncherView/Btns/InputName/EnterName; wait 1; ";
+    public const string Matching = NewCharacter + "click Canvas/LauncherView/Btns/MatchingBtn; ";
+    public const string ToMatch = Matching + "wait 1; join Bob; wait 11; ";
+
     static readonly string dir = Path.GetDirectoryName(typeof(Program).Assembly.Location);
 
     // Commands are separated by "; ". tables: data/tables.json with each (old, new) pair replaced.
