@@ -10,7 +10,6 @@ public class ServiceTests
     [Fact]
     public void TheServiceAnswersFromTheTablesAndKeepsThePlayerUpToDate()
     {
-        BmobUnity.ResetStore();
         GameObject go = new GameObject("ServiceManager");
         go.AddComponent<BmobUnity>();
         go.AddComponent<ServiceManager>();

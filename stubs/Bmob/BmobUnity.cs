@@ -25,12 +25,6 @@ namespace cn.bmob.api
             }
         }
 
-        // For tests: forget every change and reseed the tables from the file.
-        public static void ResetStore()
-        {
-            BmobStore.Load();
-        }
-
         public void Find<T>(string tableName, BmobQuery query, BmobCallback<QueryCallbackData<T>> callback) where T : BmobTable, new()
         {
             List<T> results = new List<T>();

@@ -73,11 +73,6 @@ public static class PhotonLoopback
         PhotonNetwork.Drop();
     }
 
-    public static void Reset()
-    {
-        PhotonNetwork.Reset();
-    }
-
     static PhotonPlayer Remote(string name)
     {
         PhotonPlayer p = PhotonNetwork.room == null ? null : PhotonNetwork.room.players.Find(x => !x.IsLocal && !x.IsInactive && x.NickName == name);

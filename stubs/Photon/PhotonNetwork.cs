@@ -662,25 +662,6 @@ public static class PhotonNetwork
             }
         }
     }
-
-    internal static void Reset()
-    {
-        rooms.Clear();
-        online.Clear();
-        views.Clear();
-        queue.Clear();
-        SceneManager.sceneLoaded -= Loaded;
-        room = null;
-        player = new PhotonPlayer(-1, "", true);
-        connectionState = ConnectionState.Disconnected;
-        insideLobby = false;
-        autoJoinLobby = true;
-        automaticallySyncScene = false;
-        Friends = null;
-        PrefabPool = null;
-        networkingPeer = new NetworkingPeer();
-        roomCount = 0;
-    }
 }
 
 // The hidden handler object's component: delivers the queued callbacks each frame.

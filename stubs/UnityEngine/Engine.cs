@@ -44,7 +44,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { prefs[key] = value; }
         public static void SetFloat(string key, float value) { prefs[key] = value; }
         public static void SetString(string key, string value) { prefs[key] = value; }
-        public static void DeleteAll() { prefs.Clear(); }
     }
 
     public static class SystemInfo
@@ -87,14 +86,6 @@ namespace UnityEngine
             nextDown = new HashSet<KeyCode>();
             mouse = nextMouse;
             nextMouse = false;
-        }
-        internal static void Clear()
-        {
-            nextDown.Clear();
-            down.Clear();
-            up.Clear();
-            nextMouse = mouse = false;
-            touchList.Clear();
         }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }

@@ -53,27 +53,6 @@ namespace UnityEngine
             return (object)p == null ? go.name : Path(p.go) + "/" + go.name;
         }
 
-        public static void Reset()
-        {
-            foreach (GameObject g in live.ToArray())
-            {
-                Kill(g);
-            }
-            live.Clear();
-            pendingDestroy.Clear();
-            routines.Clear();
-            guiPresses.Clear();
-            assets.Clear();
-            Input.Clear();
-            PlayerPrefs.DeleteAll();
-            frame = 0;
-            building = templating = 0;
-            activeScene = "";
-            pendingScene = null;
-            quit = false;
-            inFrame = false;
-        }
-
         public static void Frame()
         {
             inFrame = true;
