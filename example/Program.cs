@@ -88,6 +88,11 @@ public static class Program
                     {
                         Console.WriteLine(Host.Path(go) + ": " + bar.value.ToString("0.00", CultureInfo.InvariantCulture) + " at " + go.transform.position);
                     }
+                    Dropdown list = go.activeInHierarchy ? Comp<Dropdown>(go) : null;
+                    if (list != null)
+                    {
+                        Console.WriteLine(Host.Path(go) + ": " + list.value);
+                    }
                     if (go.activeInHierarchy && go.transform.parent == null && Comp<PhotonView>(go) != null)
                     {
                         Console.WriteLine(Host.Path(go) + " at " + go.transform.position);
