@@ -90,10 +90,7 @@ namespace cn.bmob.response
         public string updatedAt;
     }
 
-    public class EndPointCallbackData<T>
-    {
-        public T data;
-    }
+    public class EndPointCallbackData<T> { }
 }
 
 namespace cn.bmob.exception
@@ -110,7 +107,7 @@ namespace cn.bmob.tools
 {
     public static class BmobDebug
     {
-        public enum Level { TRACE, DEBUG, INFO, WARN, ERROR }
+        public enum Level { INFO, ERROR }
 
         public static Level level = Level.INFO;
         private static Action<object> logger;

@@ -120,7 +120,6 @@ public static class ScoreExtensions
 
     public static int GetScore(this PhotonPlayer player) => (int)(player.CustomProperties[PlayerScoreProp] ?? 0);
     public static void SetScore(this PhotonPlayer player, int newScore) => player.SetCustomProperties(new Hashtable { { PlayerScoreProp, newScore } });
-    public static void AddScore(this PhotonPlayer player, int scoreToAddToCurrent) => player.SetScore(player.GetScore() + scoreToAddToCurrent);
 }
 
 public static class SceneManagerHelper

@@ -61,16 +61,9 @@ namespace UnityEngine
         Mouse0 = 323, Mouse1, Mouse2
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
     public struct Touch
     {
-        public int fingerId;
-        public Vector2 position;
         public Vector2 deltaPosition;
-        public float deltaTime;
-        public int tapCount;
-        public TouchPhase phase;
     }
 
     // No device: answers what Host.Key/MouseClick were told. Touches: the example may fill Input.touches.
@@ -153,7 +146,7 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {

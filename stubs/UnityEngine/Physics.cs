@@ -10,24 +10,11 @@ namespace UnityEngine
         public float radius = 0.5f;
     }
 
-    public enum CollisionFlags { None = 0, Below = 4 }
-
-    // Always grounded; Move/SimpleMove move the transform.
+    // Always grounded.
     public class CharacterController : Collider
     {
         public float height = 2;
         public bool isGrounded { get { return true; } }
-        public CollisionFlags Move(Vector3 motion)
-        {
-            transform.position += motion;
-            return CollisionFlags.Below;
-        }
-        public bool SimpleMove(Vector3 speed)
-        {
-            speed.y = 0;
-            Move(speed * Time.deltaTime);
-            return true;
-        }
     }
 
     // Unless kinematic, moves by its velocity under gravity after FixedUpdate; stops on the ground (y = 0).
@@ -40,7 +27,6 @@ namespace UnityEngine
     public class ControllerColliderHit
     {
         public Collider collider;
-        public Vector3 point;
         public GameObject gameObject { get { return collider.gameObject; } }
     }
 

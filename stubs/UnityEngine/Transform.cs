@@ -123,7 +123,6 @@ namespace UnityEngine
 
     public class RectTransform : Transform
     {
-        public Vector2 anchoredPosition;
         public Vector2 sizeDelta = new Vector2(100, 100);
     }
 }

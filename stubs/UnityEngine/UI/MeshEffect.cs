@@ -52,16 +52,6 @@ namespace UnityEngine.UI
             AddTriangle(start + 2, start + 3, start);
         }
 
-        public void AddUIVertexStream(List<UIVertex> verts, List<int> indices)
-        {
-            int start = this.verts.Count;
-            this.verts.AddRange(verts);
-            foreach (int i in indices)
-            {
-                this.indices.Add(start + i);
-            }
-        }
-
         // One vertex per index: 6 per quad.
         public void GetUIVertexStream(List<UIVertex> stream)
         {
@@ -85,8 +75,6 @@ namespace UnityEngine.UI
 
     public abstract class BaseMeshEffect : UIBehaviour
     {
-        public Graphic graphic { get { return GetComponent<Graphic>(); } }
-
         public abstract void ModifyMesh(VertexHelper vh);
 
         // As Unity: switching an effect on or off rebuilds its graphic.

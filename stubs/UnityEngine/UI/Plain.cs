@@ -15,8 +15,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1;
-        public bool isPlaying { get; private set; }
 
         public void PlayOneShot(AudioClip clip)
         {
@@ -31,20 +29,6 @@ namespace UnityEngine
                 return;
             }
             Debug.Log("Sound: " + clip.name + " (" + gameObject.name + ")");
-        }
-
-        public void Play()
-        {
-            isPlaying = clip != null;
-            if (isPlaying)
-            {
-                Debug.Log("Sound: " + clip.name + " (" + gameObject.name + ")");
-            }
-        }
-
-        public void Stop()
-        {
-            isPlaying = false;
         }
     }
 
@@ -117,7 +101,7 @@ namespace UnityEngine.AI
 
 namespace UnityEngine.Analytics
 {
-    public enum AnalyticsResult { Ok, NotInitialized, AnalyticsDisabled }
+    public enum AnalyticsResult { Ok }
 
     public static class Analytics
     {

@@ -39,34 +39,23 @@ namespace UnityEngine
             offsets = new Dictionary<string, Vector2>(source.offsets);
         }
 
-        public Texture mainTexture
-        {
-            get { return GetTexture("_MainTex"); }
-            set { SetTexture("_MainTex", value); }
-        }
-
         public void SetTexture(string name, Texture value) { textures[name] = value; }
-        public Texture GetTexture(string name) { Texture t; return textures.TryGetValue(name, out t) ? t : null; }
         public void SetTextureOffset(string name, Vector2 value) { offsets[name] = value; }
-        public Vector2 GetTextureOffset(string name) { Vector2 v; return offsets.TryGetValue(name, out v) ? v : Vector2.zero; }
     }
 
     public class Mesh : Object
     {
         private Vector3[] _vertices = new Vector3[0];
         private int[] _triangles = new int[0];
-        private Vector2[] _uv = new Vector2[0];
 
         // Arrays are copied in, as Unity does, so the caller may reuse its own.
         public Vector3[] vertices { get { return _vertices; } set { _vertices = value == null ? new Vector3[0] : (Vector3[])value.Clone(); } }
         public int[] triangles { get { return _triangles; } set { _triangles = value == null ? new int[0] : (int[])value.Clone(); } }
-        public Vector2[] uv { get { return _uv; } set { _uv = value == null ? new Vector2[0] : (Vector2[])value.Clone(); } }
 
         public void Clear()
         {
             _vertices = new Vector3[0];
             _triangles = new int[0];
-            _uv = new Vector2[0];
         }
 
         public void RecalculateNormals() { }
@@ -96,18 +85,6 @@ namespace UnityEngine
         private Material[] _materials = new Material[0];
         private bool instanced;
         public bool enabled = true;
-
-        public Material sharedMaterial
-        {
-            get { return _materials.Length > 0 ? _materials[0] : null; }
-            set { sharedMaterials = new Material[] { value }; }
-        }
-
-        public Material[] sharedMaterials
-        {
-            get { return (Material[])_materials.Clone(); }
-            set { _materials = (Material[])value.Clone(); instanced = false; }
-        }
 
         // As in Unity, the first access gives this renderer its own copies of its materials.
         public Material[] materials
@@ -179,23 +156,11 @@ namespace UnityEngine
         }
 
         public void SetPosition(int index, Vector3 position) { points[index] = position; }
-        public Vector3 GetPosition(int index) { return points[index]; }
-
-        public void SetPositions(Vector3[] positions)
-        {
-            for (int i = 0; i < positions.Length && i < points.Length; i++)
-            {
-                points[i] = positions[i];
-            }
-        }
     }
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
     }
 
     public class Camera : Behaviour

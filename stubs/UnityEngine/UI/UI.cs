@@ -161,7 +161,6 @@ namespace UnityEngine.UI
         {
             public string text;
 
-            public OptionData() { }
             public OptionData(string text) { this.text = text; }
         }
 
@@ -189,12 +188,9 @@ namespace UnityEngine.UI
     public class InputField : Selectable
     {
         [Serializable]
-        public class SubmitEvent : UnityEvent<string> { }
-        [Serializable]
         public class OnChangeEvent : UnityEvent<string> { }
 
         private string _text = "";
-        public SubmitEvent onEndEdit = new SubmitEvent();
         public OnChangeEvent onValueChanged = new OnChangeEvent();
 
         public string text
