@@ -170,7 +170,7 @@ namespace UnityEngine
         }
 
         // --- Instantiate ---
-        internal static Object Clone(Object original, Vector3? pos, Quaternion? rot, Transform parent, bool worldStays)
+        internal static Object Clone(Object original, Vector3? pos, Quaternion? rot)
         {
             if ((object)original == null)
             {
@@ -193,20 +193,13 @@ namespace UnityEngine
                     made = build();
                     made.prefabPath = src.prefabPath;
                 }
-                else if (src.blank)
+                else
                 {
+                    // Of a blank (the only other kind the scripts instantiate), a new blank.
                     made = new GameObject(src.name);
                     made.blank = true;
                 }
-                else
-                {
-                    made = Copy(src, new Dictionary<Object, Object>());
-                }
                 made.name = src.name + "(Clone)";
-                if (parent != null)
-                {
-                    made.transform.SetParent(parent, worldStays);
-                }
                 if (pos.HasValue)
                 {
                     made.transform.position = pos.Value;
@@ -221,72 +214,6 @@ namespace UnityEngine
             int i = src.components.IndexOf(comp);
             return i < made.components.Count && made.components[i].GetType() == comp.GetType() ? made.components[i] : made.GetComponent(comp.GetType());
         }
-        // A copy of a live hierarchy: names, tags, layers, active flags, same component types with fields shallow-copied
-        // (references into the copied hierarchy point at the copy).
-        static GameObject Copy(GameObject src, Dictionary<Object, Object> map)
-        {
-            List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
-            GameObject root = CopyTree(src, null, map, pairs);
-            foreach (KeyValuePair<Component, Component> p in pairs)
-            {
-                for (Type t = p.Key.GetType(); t != typeof(Component); t = t.BaseType)
-                {
-                    if (t == typeof(MonoBehaviour) || t == typeof(Transform))
-                    {
-                        continue;
-                    }
-                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    {
-                        object v = f.GetValue(p.Key);
-                        Object o = v as Object;
-                        Object mapped;
-                        if (o != null && map.TryGetValue(o, out mapped))
-                        {
-                            v = mapped;
-                        }
-                        f.SetValue(p.Value, v);
-                    }
-                }
-            }
-            return root;
-        }
-        static GameObject CopyTree(GameObject src, Transform parent, Dictionary<Object, Object> map, List<KeyValuePair<Component, Component>> pairs)
-        {
-            GameObject g = new GameObject(src.name);
-            g.tag = src.tag;
-            g.layer = src.layer;
-            g.activeFlag = src.activeFlag;
-            g.blank = src.blank;
-            map[src] = g;
-            Transform t = g.transform, st = src.transform;
-            t.parentT = parent;
-            if ((object)parent != null)
-            {
-                parent.children.Add(t);
-            }
-            t.localPosition = st.localPosition;
-            t.localRotation = st.localRotation;
-            t.localScale = st.localScale;
-            map[st] = t;
-            pairs.Add(new KeyValuePair<Component, Component>(st, t));
-            foreach (Component c in src.components)
-            {
-                if (c is Transform || c.destroyed)
-                {
-                    continue;
-                }
-                Component n = (Component)Activator.CreateInstance(c.GetType(), true);
-                g.Attach(n);
-                map[c] = n;
-                pairs.Add(new KeyValuePair<Component, Component>(c, n));
-            }
-            foreach (Transform child in st.children)
-            {
-                CopyTree(child.go, t, map, pairs);
-            }
-            return g;
-        }
-
         // --- destroy ---
         internal static void DestroyNow(Object o)
         {

@@ -29,9 +29,9 @@ namespace UnityEngine
         public static implicit operator bool(Object o) { return !Dead(o); }
 
         // --- Instantiate ---
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Host.Clone(original, position, rotation, null, true); }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Host.Clone(original, null, null, null, false); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Host.Clone(original, position, rotation, null, true); }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Host.Clone(original, position, rotation); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Host.Clone(original, null, null); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Host.Clone(original, position, rotation); }
         internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
 
         // --- Destroy ---
