@@ -184,10 +184,11 @@ public static class Program
             return "";
         }
         UIVertex v = new UIVertex();
+        VertexHelper mesh = text.mesh;
         string xs = "";
-        for (int i = 0; i < text.mesh.currentVertCount; i += 4)
+        for (int i = 0; i < mesh.currentVertCount; i += 4)
         {
-            text.mesh.PopulateUIVertex(ref v, i);
+            mesh.PopulateUIVertex(ref v, i);
             xs += " " + v.position.x.ToString(CultureInfo.InvariantCulture);
         }
         return "  (glyphs at x" + xs + ")";

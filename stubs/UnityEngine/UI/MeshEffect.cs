@@ -76,17 +76,5 @@ namespace UnityEngine.UI
     public abstract class BaseMeshEffect : UIBehaviour
     {
         public abstract void ModifyMesh(VertexHelper vh);
-
-        // As Unity: switching an effect on or off rebuilds its graphic.
-        protected virtual void OnEnable() => Rebuild();
-        protected virtual void OnDisable() => Rebuild();
-
-        private void Rebuild()
-        {
-            foreach (Graphic g in GetComponents<Graphic>())
-            {
-                g.SetVerticesDirty();
-            }
-        }
     }
 }

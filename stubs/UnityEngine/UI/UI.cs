@@ -11,16 +11,18 @@ namespace UnityEngine.UI
     public abstract class Graphic : UIBehaviour
     {
         public virtual Color color { get; set; } = Color.white;
-        public readonly VertexHelper mesh = new VertexHelper();
-
-        // As Unity's rebuild: the graphic fills its mesh, then each mesh effect on its object modifies it.
-        public void SetVerticesDirty()
+        // As Unity's rebuild before drawing: the graphic fills its mesh, then each mesh effect on its object modifies it.
+        public VertexHelper mesh
         {
-            mesh.Clear();
-            OnPopulateMesh(mesh);
-            foreach (BaseMeshEffect effect in GetComponents<BaseMeshEffect>())
+            get
             {
-                effect.ModifyMesh(mesh);
+                VertexHelper vh = new VertexHelper();
+                OnPopulateMesh(vh);
+                foreach (BaseMeshEffect effect in GetComponents<BaseMeshEffect>())
+                {
+                    effect.ModifyMesh(vh);
+                }
+                return vh;
             }
         }
 
@@ -31,18 +33,12 @@ namespace UnityEngine.UI
 
     public class Text : MaskableGraphic
     {
-        private string _text = "";
-
-        public virtual string text
-        {
-            get { return _text; }
-            set { _text = value ?? ""; SetVerticesDirty(); }
-        }
+        public virtual string text { get; set; } = "";
 
         // One quad per character, a unit square each, side by side (top-left, top-right, bottom-right, bottom-left).
         protected override void OnPopulateMesh(VertexHelper vh)
         {
-            for (int i = 0; i < _text.Length; i++)
+            for (int i = 0; text != null && i < text.Length; i++)
             {
                 UIVertex[] quad = new UIVertex[4];
                 for (int c = 0; c < 4; c++)
