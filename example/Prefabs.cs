@@ -79,7 +79,7 @@ public static partial class GameScenes
         go.AddComponent<AudioListener>().enabled = false;   // the local player's is switched on
         LivePlayerManager manager = go.AddComponent<LivePlayerManager>();
         manager.PlayerUiPrefab = Resources.Load("Player/LivePlayerUI") as GameObject;
-        go.AddComponent<LivePropsManager>();
+        LivePropsManager props = go.AddComponent<LivePropsManager>();
         go.AddComponent<LivePlayerAttack>();
         go.AddComponent<LiveAnimation>();
 
@@ -101,8 +101,10 @@ public static partial class GameScenes
         go.AddComponent<LivePlayerSpeark>().speakClip = new[] { Clip("Speak1"), Clip("Speak2"), Clip("Speak3") };
         go.AddComponent<LivePlayerFieldControl>().renders = new Renderer[] { Build.Add<SkinnedMeshRenderer>("ModelRoot/Model", go) };
         Build.Add<LineRenderer>("FX_Line", go);
-        Build.Add<LiveWeaponHand>("ModelRoot/HandLeft", go).hand = LiveWeaponHand.WeaponHand.left;
-        Build.Add<LiveWeaponHand>("ModelRoot/HandRight", go).hand = LiveWeaponHand.WeaponHand.right;
+        props.leftWeapomHand = Build.Go("ModelRoot/HandLeft", go).transform;
+        props.rightWeapomHand = Build.Go("ModelRoot/HandRight", go).transform;
+        props.leftWeapomHand.gameObject.AddComponent<LiveWeaponHand>().hand = LiveWeaponHand.WeaponHand.left;
+        props.rightWeapomHand.gameObject.AddComponent<LiveWeaponHand>().hand = LiveWeaponHand.WeaponHand.right;
 
         // The fist: always there, weapon "1000"; its own view gives HitPlayer the owner.
         GameObject fistGo = Build.Go("ModelRoot/WeaponFist", go);

@@ -99,6 +99,9 @@ public static class Program
                     }
                 }
                 break;
+            case "look":
+                Console.WriteLine(Look(Get(w[1])));
+                break;
             case "scene":
                 UnityEngine.SceneManagement.SceneManager.LoadScene(w[1]);
                 break;
@@ -106,7 +109,7 @@ public static class Program
                 Click(Get(w[1]));
                 break;
             case "press":
-                GameObject pressed = Get(w[1]);
+                GameObject pressed = Shown(Get(w[1]));
                 Pointer<IPointerDownHandler>(pressed, h => h.OnPointerDown(new PointerEventData(null)));
                 Run(new[] { "wait", w[2] });
                 Pointer<IPointerUpHandler>(pressed, h => h.OnPointerUp(new PointerEventData(null)));
@@ -170,6 +173,9 @@ public static class Program
             case "rpc":
                 PhotonLoopback.RpcFrom(w[1], int.Parse(w[2]), w[3], w.Skip(4).Select(Arg).ToArray());
                 break;
+            case "sync":
+                PhotonLoopback.SyncFrom(w[1], int.Parse(w[2]), w.Skip(3).Select(Arg).ToArray());
+                break;
             default:
                 Console.WriteLine("? unknown command " + w[0]);
                 break;
@@ -194,9 +200,18 @@ public static class Program
         return "  (glyphs at x" + xs + ")";
     }
 
+    // A part "NAME#N" picks the N-th (from 1) of the same-named children of the path before it.
     static GameObject Get(string path)
     {
-        GameObject go = Host.Find(path);
+        string[] parts = path.Split('/');
+        int k = Array.FindIndex(parts, p => p.Contains('#'));
+        GameObject go = Host.Find(k < 0 ? path : string.Join("/", parts.Take(k)));
+        for (int i = k; k > 0 && go != null && i < parts.Length; i++)
+        {
+            string[] pick = (parts[i] + "#1").Split('#');
+            Transform parent = go.transform;
+            go = Enumerable.Range(0, parent.childCount).Select(c => parent.GetChild(c).gameObject).Where(c => c.name == pick[0]).Skip(int.Parse(pick[1]) - 1).FirstOrDefault();
+        }
         if (go == null)
         {
             throw new ArgumentException("no object " + path);
@@ -204,9 +219,10 @@ public static class Program
         return go;
     }
 
-    // A tap: pointer down, up and click, then the Button's onClick and the Toggle's flip.
+    // A tap: pointer down, up and click, then the Button's onClick and the Toggle's flip; none reach a hidden object.
     static void Click(GameObject go)
     {
+        Shown(go);
         Pointer<IPointerDownHandler>(go, h => h.OnPointerDown(new PointerEventData(null)));
         Pointer<IPointerUpHandler>(go, h => h.OnPointerUp(new PointerEventData(null)));
         Pointer<IPointerClickHandler>(go, h => h.OnPointerClick(new PointerEventData(null)));
@@ -220,6 +236,47 @@ public static class Program
         {
             toggle.isOn = !toggle.isOn;
         }
+    }
+
+    static GameObject Shown(GameObject go)
+    {
+        if (!go.activeInHierarchy)
+        {
+            throw new ArgumentException(Host.Path(go) + " is not active");
+        }
+        return go;
+    }
+
+    // One object: active or not, place, y rotation, and what it draws (renderers, a line's points, a mesh, an image).
+    static string Look(GameObject go)
+    {
+        string line = Host.Path(go) + ": " + (go.activeInHierarchy ? "active" : "inactive") + " at " + go.transform.position + " y " + go.transform.eulerAngles.y.ToString("0", CultureInfo.InvariantCulture);
+        foreach (Renderer r in go.GetComponents<Renderer>())
+        {
+            Material m = r.material;
+            float alpha = r is SpriteRenderer ? ((SpriteRenderer)r).color.a : m.color.a;
+            line += "; " + r.GetType().Name + (r.enabled && go.activeInHierarchy ? " shown" : " hidden") + " alpha " + Two(alpha)
+                + " shader " + (m.shader == null ? "none" : m.shader.name) + " offset " + m.GetTextureOffset("_MainTex");
+            LineRenderer l = r as LineRenderer;
+            if (l != null && l.numPositions > 0)
+            {
+                line += ", " + l.numPositions + " points from " + l.GetPosition(0);
+            }
+        }
+        foreach (MeshFilter f in go.GetComponents<MeshFilter>())
+        {
+            line += "; mesh of " + f.mesh.vertices.Length + " vertices";
+        }
+        foreach (Image i in go.GetComponents<Image>())
+        {
+            line += "; Image " + (i.enabled && go.activeInHierarchy ? "shown" : "hidden") + " alpha " + Two(i.color.a) + " sprite " + (i.sprite == null ? "none" : i.sprite.name);
+        }
+        return line;
+    }
+
+    static string Two(float value)
+    {
+        return value.ToString("0.00", CultureInfo.InvariantCulture);
     }
 
     static void Pointer<T>(GameObject go, Action<T> send)
@@ -256,7 +313,7 @@ public static class Program
         return float.Parse(s, CultureInfo.InvariantCulture);
     }
 
-    // An RPC argument: an int, a float, true/false, x,y,z for a Vector3, else a string.
+    // An RPC argument or synced value: an int, a float, true/false, x,y,z for a Vector3, else a string.
     static object Arg(string s)
     {
         int i;

@@ -163,8 +163,7 @@ public class LauncherView : BaseView
     public void EnableMatchingBtn()
     {
         MatchingBtn.GetComponent<Button>().enabled = true;
-        // Each call adds another handler. Calling this twice without a disable in between would
-        // make one click match twice.
+        EventTriggerListener.Get(MatchingBtn).onClick -= MatchingEvent;
         EventTriggerListener.Get(MatchingBtn).onClick += MatchingEvent;
     }
 

@@ -7,18 +7,22 @@ public class CircleTests
     [Fact]
     public void OutsideTheShrunkCircleStrengthGoesThenHealth()
     {
-        string screen = Play.Run(Play.ToMatch + "spawn Bob Player/LivePlayer 0 0; rpc Bob 1 ChangePlayerCountRPC 1; wait 35; show; stick MoveJoystick 1 0; wait 61; show; wait 23; stick MoveJoystick 0 0; "
-            + "wait 25; show; wait 6; show; stick MoveJoystick -1 0; wait 8; stick MoveJoystick 0 0; wait 1; show; wait 2; show");
+        string screen = Play.Run(Play.ToMatch + "spawn Bob Player/LivePlayer 0 0; rpc Bob 1 ChangePlayerCountRPC 1; wait 35; look PoisonCircle/MaxCircle; show; stick MoveJoystick 1 0; wait 61; show; wait 23; stick MoveJoystick 0 0; "
+            + "wait 25; look MainCamera/Blood; look PoisonCircle/MaxCircle; show; wait 6; show; stick MoveJoystick -1 0; wait 8; stick MoveJoystick 0 0; wait 1; look MainCamera/Blood; show; wait 2; show");
         string[] shows = screen.Split("\nscene: ");
         Assert.Contains("ErrorMessage: 安全区已刷新，毒圈还有60秒开始扩散。", shows[1]);
         Assert.Contains("ErrorMessage: 毒圈开始扩散，请尽快进入白圈内。", shows[2]);
         Assert.Contains("缩圈完毕", shows[2]);
+        Assert.Contains("MaxCircle: active at (0.0, 0.0, 0.0) y 0; LineRenderer shown alpha 1.00 shader Mobile/Particles/Additive offset (0.0, 0.0), 129 points from (450.0, 0.0, 0.0)", shows[0]);
+        Assert.Contains("points from (300.0, 0.0, 0.0)", shows[2]);
+        Assert.Contains("MainCamera/Blood: active at (0.0, 0.0, 0.0) y 0; SpriteRenderer shown", shows[2]);
+        Assert.Contains("MainCamera/Blood: inactive at (0.0, 0.0, 0.0) y 0; SpriteRenderer hidden", shows[4]);
         Assert.Contains(Bar + "Health: 1.00", shows[3]);
-        Assert.Contains(Bar + "Strength: 0.56", shows[3]);
-        Assert.Contains(Bar + "Health: 0.59", shows[4]);
+        Assert.Contains(Bar + "Strength: 0.55", shows[3]);
+        Assert.Contains(Bar + "Health: 0.58", shows[4]);
         Assert.Contains(Bar + "Strength: 0.00", shows[4]);
-        Assert.Contains(Bar + "Health: 0.16", shows[5]);
-        Assert.Contains(Bar + "Health: 0.16", shows[6]);
+        Assert.Contains(Bar + "Health: 0.15", shows[5]);
+        Assert.Contains(Bar + "Health: 0.15", shows[6]);
     }
 
     [Fact]
@@ -40,7 +44,9 @@ public class CircleTests
     [Fact]
     public void ALostConnectionRejoinsTheMatchWithItsState()
     {
-        string screen = Play.Run(Play.ToMatch + "meet Player/LivePlayer Net_Pickup/PropsFood; stick MoveJoystick 1 0; wait 1; stick MoveJoystick 0 0; rpc Bob 1001 RPCBeHit 0.3 1 Bob; wait 1; show; drop; wait 1; show; click Canvas/ConfirmBox/Background/Yes; wait 3; show");
+        string screen = Play.Run(Play.ToMatch + "meet Player/LivePlayer Net_Pickup/PropsFood; meet Player/LivePlayer Net_Pickup/WeasSA_Wep_SledgeHammer; wait 0.1; click Canvas/Weapons/ListTool/Weapon1; "
+            + "stick MoveJoystick 1 0; wait 1; stick MoveJoystick 0 0; rpc Bob 1001 RPCBeHit 0.3 1 Bob; wait 1; show; drop; wait 1; show; click Canvas/ConfirmBox/Background/Yes; wait 3; show; "
+            + "sync Bob 2 200.0 100.0 10,1,10 20,1,20 1 false 30.0 0.0 0.0 false true 300.0 0,0,0; wait 0.1; look PoisonCircle/MaxCircle");
         string[] shows = screen.Split("\nscene: ");
         string place = shows[1].Substring(shows[1].IndexOf(Bar + "Health: "));
         place = place.Substring(0, place.IndexOf('\n'));
@@ -50,6 +56,8 @@ public class CircleTests
         Assert.StartsWith("GameSceneBig", shows[3]);
         Assert.Contains(place, shows[3]);
         Assert.Contains("Canvas/Tool/ListTool/Food/Name: 食物", shows[3]);
+        Assert.DoesNotContain("Net_Weapon/SA_Wep_SledgeHammer at (0.0, 0.0, 0.0)", shows[3]);
+        Assert.Contains("PoisonCircle/MaxCircle: active at (10.0, 1.0, 10.0) y 0; LineRenderer shown alpha 1.00 shader Mobile/Particles/Additive offset (0.0, 0.0), 129 points from (200.0, 0.0, 0.0)", shows[3]);
     }
 
     [Fact]

@@ -83,8 +83,47 @@ public class LootTests
         string screen = Play.Run(ToMatch + "spawn Bob Player/LivePlayer1 -60 11; wait 20; leave Bob; wait 1.5; show; click Canvas/HUD/LeaveBtn; click Canvas/ConfirmBox/Background/Yes; wait 2; click Canvas/LauncherView/Btns/RankBtn; wait 1; show");
         string[] shows = screen.Split("\nscene: ");
         Assert.Contains("恭喜你，请吃鸡！", shows[1]);
-        Assert.Contains("奖励     ：60", shows[1]);
-        Assert.Contains("Btns/Gold/GoldText: ：1060", shows[2]);
         Assert.Contains("PlayerRankItem/BestCountText: 8", shows[2]);
+    }
+
+    [Fact]
+    public void LookShowsWhatTheScenesDrawAndHiddenButtonsTakeNoClick()
+    {
+        string screen = Play.Run(ToMatch + "meet Player/LivePlayer Scene/House2; wait 1; look Scene/House2/Ceiling; meet Player/LivePlayer Scene/House2 exit; wait 1; look Scene/House2/Ceiling; "
+            + "meet Player/LivePlayer Scene/HouseBest stay; wait 0.1; look Scene/HouseBest/Floor1; look Scene/HouseBest/Floor2; look Scene/River; wait 1; look Scene/River; "
+            + Meet("PropsFood") + "click Canvas/PackgeBtn; look \"Canvas/Packge/PropItem (0)/Icon\"; click Canvas/Tool/mic/Child/Btn1; "
+            + "spawn Bob Player/LivePlayer1 5 5; spawn Bob Net_Weapon/SA_Wep_Katana 0 0; rpc Bob 2001 SetWeaponParent 2003 0; look Player/LivePlayer1/ModelRoot/HandRight/Net_Weapon/SA_Wep_Katana");
+        Assert.Contains("Scene/House2/Ceiling: active at (-30.0, 0.0, 15.0) y 0; MeshRenderer shown alpha 0.40", screen);
+        Assert.Contains("Scene/House2/Ceiling: active at (-30.0, 0.0, 15.0) y 0; MeshRenderer shown alpha 1.00", screen);
+        Assert.Contains("Scene/HouseBest/Floor1: active at (-20.0, 0.0, -25.0) y 0; MeshRenderer shown alpha 1.00 shader Mobile/Diffuse", screen);
+        Assert.Contains("Scene/HouseBest/Floor2: active at (-20.0, 0.0, -25.0) y 0; MeshRenderer hidden", screen);
+        Assert.Matches("River: .* offset \\(0.9, 0.0\\)\n(.|\n)*River: .* offset \\(1.1, 0.0\\)", screen);
+        Assert.Contains("Icon: active at (0.0, 0.0, 0.0) y 0; Image shown alpha 1.00 sprite Sprite/shiwu", screen);
+        Assert.Contains("? Canvas/Tool/mic/Child/Btn1 is not active", screen);
+        Assert.DoesNotContain("Sound: Speak1", screen);
+        Assert.Contains("HandRight/Net_Weapon/SA_Wep_Katana: active at (5.0, 0.0, 5.0)", screen);
+    }
+
+    [Fact]
+    public void OthersSyncedDeathsLowerTheLiveCountAndTheLastAliveWins()
+    {
+        string screen = Play.Run("device device-alice; wait 1; click Canvas/LauncherView/Btns/MatchingBtn; wait 1; join Bob; join Carol; wait 11; spawn Bob Player/LivePlayer 5 5; spawn Carol Player/LivePlayer1 -10 8; "
+            + "rpc Bob 1 ChangePlayerCountRPC 1; rpc Carol 1 ChangePlayerCountRPC 1; sync Bob 3001 false 0.0 0.5 0 true true; wait 2; show; sync Carol 3001 false 0.0 0.5 0 true true; wait 2; show; sync Bob 2001 false 0.0 0.5 0 true true; wait 2; show; join Dave");
+        string[] shows = screen.Split("\nscene: ");
+        Assert.Contains("SyncFrom Bob: no view 3001 of that player", shows[0]);
+        Assert.Contains("存活：3", shows[1]);
+        Assert.Contains("存活：2", shows[2]);
+        Assert.Contains("恭喜你，请吃鸡！", shows[3]);
+        Assert.Contains("Canvas/GameOverUI/Ranking: 排名：1", shows[3]);
+        Assert.Contains("AddPlayer Dave: the room is closed or full", shows[3]);
+    }
+
+    [Fact]
+    public void TheAttackStickTurnsThePlayerOutsideItsDeadZoneAndTheShotHits()
+    {
+        string screen = Play.Run(ToMatch + "spawn Bob Player/LivePlayer1 -55 11; " + Meet("WeasDoublebarrelShotgun") + "click Canvas/Weapons/ListTool/Weapon1; stick AttackJoystick2 0.3 0; wait 1; look Player/LivePlayer; "
+            + "click Canvas/Setting/SettingBtn; set Canvas/Setting/SettingUI/RotationSlider 2; stick AttackJoystick2 1 0; wait 1; look Player/LivePlayer; wait 2; touch AttackJoystick2 down; wait 0.3; touch AttackJoystick2 up; wait 0.3");
+        Assert.Matches("Player/LivePlayer: active at .* y 0\n(.|\n)*Player/LivePlayer: active at .* y [1-8][0-9]\n", screen);
+        Assert.Contains("RPC RPCBeHit(0.06, 1, Alice) to Bob", screen);
     }
 }

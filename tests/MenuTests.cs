@@ -36,12 +36,19 @@ public class MenuTests
     }
 
     [Fact]
+    public void AnOwnedSkinFurtherDownTheListIsChosen()
+    {
+        string screen = Play.Run("device device-alice; wait 1; click Canvas/LauncherView/Btns/SkinBtn; wait 1; click \"Canvas/SkinView/SelectSkinView/Scroll View/Viewport/Content/SKinItem(Clone)#3/Choose\"");
+        Assert.Contains("Analytics: ChooseSkin SkinNo=02", screen);
+    }
+
+    [Fact]
     public void ShopLeaderboardAndFriendsWork()
     {
         string screen = Play.Run("device device-bob; wait 1; click Canvas/LauncherView/Btns/SkinBtn; wait 1; show; click \"Canvas/SkinView/SelectSkinView/Scroll View/Viewport/Content/SKinItem(Clone)/Buy\"; wait 1; show; "
             + "click \"Canvas/SkinView/SelectSkinView/Scroll View/Viewport/Content/SKinItem(Clone)/Buy\"; wait 0.2; show; "
             + "click Canvas/LauncherView/Btns/RankBtn; wait 1; show; click Canvas/LauncherView/Btns/FriendBtn; type Canvas/FriendView/FriendView/FindFriends/InputField Carol; wait 0.2; click Canvas/FriendView/FriendView/FindFriends/Add; wait 1; show; "
-            + "online Carol; click Canvas/FriendView/FriendView/FindFriends/Add; wait 2; show; online Alice Room9; wait 2; click \"Canvas/FriendView/FriendView/Scroll View/Viewport/Content/FriendItem(Clone)/JoinBtn\"; wait 1; show");
+            + "online Carol; click Canvas/FriendView/FriendView/FindFriends/Add; wait 2; show; online Alice Room9; wait 2; click \"Canvas/FriendView/FriendView/Scroll View/Viewport/Content/FriendItem(Clone)/JoinBtn\"; wait 1; show; click Canvas/LauncherView/Btns/MatchingBtn; wait 1; show");
         string[] shows = screen.Split("scene: Launcher");
         string item = "Canvas/SkinView/SelectSkinView/Scroll View/Viewport/Content/SKinItem(Clone)/Buy/Text: ";
         Assert.Contains(item + "100", shows[1]);
@@ -56,5 +63,6 @@ public class MenuTests
         Assert.Contains("添加成功", shows[6]);
         Assert.Contains("FriendItem(Clone)/FriendText: Carol", shows[6]);
         Assert.Contains(Btns + "MatchingBtn: 放弃匹配", shows[7]);
+        Assert.Contains(Btns + "MatchingBtn: 匹配", shows[8]);
     }
 }

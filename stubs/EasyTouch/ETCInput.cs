@@ -1,4 +1,5 @@
-// Stand-in for Easy Touch controls (ETCInput, ETCJoystick, ETCAxis): joysticks and buttons by name, set by the example.
+// Stand-in for Easy Touch controls (ETCInput, ETCJoystick, ETCAxis): joysticks and buttons by name, set by the example;
+// a stick moves its axes' directTransforms, or with a turn speed (tmSpeed) turns its X axis's one toward the stick.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
@@ -25,10 +26,26 @@ public class ETCJoystick : MonoBehaviour
     public UnityEvent onTouchUp = new UnityEvent();
 
     // Each frame an axis outside its dead zone moves its directTransform: axisX along world x, axisY along world z.
+    // A stick with a turn speed instead turns axisX's directTransform about y toward the stick (x right, y forward).
     void Update()
     {
+        if (tmSpeed > 0)
+        {
+            Turn(axisX.directTransform);
+            return;
+        }
         Move(axisX, Vector3.right);
         Move(axisY, Vector3.forward);
+    }
+
+    void Turn(Transform t)
+    {
+        if (t != null && (Mathf.Abs(axisX.axisValue) > axisX.deadValue || Mathf.Abs(axisY.axisValue) > axisY.deadValue))
+        {
+            float yaw = t.eulerAngles.y;
+            float target = (float)System.Math.Atan2(axisX.axisValue, axisY.axisValue) * Mathf.Rad2Deg;
+            t.eulerAngles = new Vector3(0, yaw + Mathf.DeltaAngle(yaw, target) * Mathf.Clamp01(tmSpeed * Time.deltaTime), 0);
+        }
     }
 
     void Move(ETCAxis axis, Vector3 direction)

@@ -4,12 +4,17 @@ using UnityEngine;
 
 public static class PhotonLoopback
 {
-    // A remote player enters the local client's room (OnPhotonPlayerConnected).
+    // A remote player enters the local client's room (OnPhotonPlayerConnected), unless it is closed or full.
     public static void AddPlayer(string name)
     {
         if (PhotonNetwork.room == null)
         {
             Debug.LogWarning("AddPlayer " + name + ": the client is not in a room");
+            return;
+        }
+        if (!PhotonNetwork.room.IsOpen || PhotonNetwork.room.Full)
+        {
+            Debug.LogWarning("AddPlayer " + name + ": the room is closed or full");
             return;
         }
         PhotonNetwork.AddActor(PhotonNetwork.room, new PhotonPlayer(0, name, false));
@@ -66,6 +71,23 @@ public static class PhotonLoopback
             return;
         }
         PhotonNetwork.Execute(v, method, args ?? new object[0], p);
+    }
+
+    // A remote player's serialized state reaches this client: each IPunObservable of the view's object reads the values, sender = that player.
+    public static void SyncFrom(string name, int viewId, params object[] values)
+    {
+        PhotonPlayer p = Remote(name);
+        PhotonView v = PhotonView.Find(viewId);
+        if (p == null || v == null || (v.ownerId == 0 ? PhotonNetwork.room.masterId : v.ownerId) != p.ID)
+        {
+            Debug.LogWarning("SyncFrom " + name + ": no view " + viewId + " of that player");
+            return;
+        }
+        PhotonStream stream = new PhotonStream(false, values);
+        foreach (IPunObservable observed in v.GetComponents<MonoBehaviour>().OfType<IPunObservable>())
+        {
+            observed.OnPhotonSerializeView(stream, new PhotonMessageInfo { sender = p, timestamp = PhotonNetwork.time, photonView = v });
+        }
     }
 
     public static void Drop()

@@ -599,7 +599,8 @@ public static class PhotonNetwork
     {
         int n = ps.Length > 0 && ps[ps.Length - 1].ParameterType == typeof(PhotonMessageInfo) ? ps.Length - 1 : ps.Length;
         return n == args.Length && Enumerable.Range(0, n).All(i =>
-            args[i] == null ? !ps[i].ParameterType.IsValueType : ps[i].ParameterType.IsInstanceOfType(args[i]));
+            args[i] == null ? !ps[i].ParameterType.IsValueType : ps[i].ParameterType.IsInstanceOfType(args[i])
+                || (ps[i].ParameterType.IsEnum && Enum.GetUnderlyingType(ps[i].ParameterType).IsInstanceOfType(args[i])));   // an enum travels as its number
     }
 
     // Methods of that name, any access level, from the type up through its bases.

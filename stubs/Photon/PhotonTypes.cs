@@ -149,13 +149,13 @@ namespace ExitGames.Client.Photon
         public int IncomingLag, OutgoingLag, IncomingJitter, OutgoingJitter, IncomingLossPercentage, OutgoingLossPercentage;
     }
 
-    // Lag settings are only kept; the round trip reports the simulated lag.
+    // Lag settings are only kept; the round trip and its variance report the simulated lag and jitter.
     public class PhotonPeer
     {
         public bool IsSimulationEnabled { get; set; }
         public NetworkSimulationSet NetworkSimulationSettings { get; } = new NetworkSimulationSet();
         public int RoundTripTime => IsSimulationEnabled ? NetworkSimulationSettings.IncomingLag + NetworkSimulationSettings.OutgoingLag : 0;
-        public int RoundTripTimeVariance => 0;
+        public int RoundTripTimeVariance => IsSimulationEnabled ? NetworkSimulationSettings.IncomingJitter + NetworkSimulationSettings.OutgoingJitter : 0;
     }
 }
 

@@ -1,5 +1,6 @@
-// Stand-in for Photon PUN classic: PhotonView, Photon.MonoBehaviour/PunBehaviour, RPC types, prefab pool, transform view (no serialization).
+// Stand-in for Photon PUN classic: PhotonView, Photon.MonoBehaviour/PunBehaviour, RPC types, serialization stream, prefab pool, transform view.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public class PhotonView : Photon.MonoBehaviour
@@ -84,12 +85,20 @@ public class PhotonMessageInfo
     public PhotonView photonView;
 }
 
-// Never filled: there are no remote copies to serialize to.
+// The values of one serialization, in order: written by the owner, read by the others.
 public class PhotonStream
 {
+    readonly Queue<object> values;
+
+    public PhotonStream(bool write, object[] data)
+    {
+        isWriting = write;
+        values = new Queue<object>(data ?? new object[0]);
+    }
+
     public bool isWriting { get; private set; }
-    public void SendNext(object obj) { }
-    public object ReceiveNext() => null;
+    public void SendNext(object obj) => values.Enqueue(obj);
+    public object ReceiveNext() => values.Dequeue();
 }
 
 public interface IPunObservable

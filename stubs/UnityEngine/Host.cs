@@ -164,6 +164,7 @@ namespace UnityEngine
                 g = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
                 templating--;
                 g.blank = true;
+                g.AddComponent<SpriteRenderer>().sprite = new Sprite { name = path };   // missing art: a blank sprite named by its path
             }
             assets[path] = g;
             return g;

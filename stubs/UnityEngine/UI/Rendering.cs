@@ -41,6 +41,7 @@ namespace UnityEngine
 
         public void SetTexture(string name, Texture value) { textures[name] = value; }
         public void SetTextureOffset(string name, Vector2 value) { offsets[name] = value; }
+        public Vector2 GetTextureOffset(string name) { Vector2 v; offsets.TryGetValue(name, out v); return v; }
     }
 
     public class Mesh : Object
@@ -156,6 +157,7 @@ namespace UnityEngine
         }
 
         public void SetPosition(int index, Vector3 position) { points[index] = position; }
+        public Vector3 GetPosition(int index) { return points[index]; }
     }
 
     public class ParticleSystem : Component
