@@ -40,7 +40,7 @@ public class BmobService : BaseService
     {
         if (exception != null)
         {
-            Debug.LogError("BmobService." + call + ": " + exception.Message);
+            Debug.LogError(call + "失败：" + exception.Message);
             return true;
         }
         return false;
@@ -102,7 +102,7 @@ public class BmobService : BaseService
         PlayerData player = ServiceDataManager.playerData;
         if (player == null)
         {
-            Debug.LogError("BmobService." + call + ": this device has no player");
+            Debug.LogError(call + "失败：本设备没有玩家");
             return;
         }
         change(player);
@@ -144,7 +144,7 @@ public class BmobService : BaseService
         {
             if (results.Count == 0)
             {
-                Debug.LogError("BmobService.QueryVersion: the Version table is empty");
+                Debug.LogError("获取版本失败：版本表为空");
                 return;
             }
             Reply("GETVERSION", results[0]);
@@ -247,16 +247,8 @@ public class BmobService : BaseService
 
     public override void InsertFriendsByIdData(string name)
     {
-        Find<PlayerData>("InsertFriendsByIdData", "Player", Where("playerName", name), results =>
-        {
-            if (results.Count == 0)
-            {
-                Debug.LogError("BmobService.InsertFriendsByIdData: no player named " + name);
-                return;
-            }
-            FriendsData friend = new FriendsData { deviceId = DeviceId, friendName = name, friendDeviceId = results[0].deviceId };
-            Create("InsertFriendsByIdData", "Friends", friend, "ADDFRIENDS");
-        });
+        FriendsData friend = new FriendsData { deviceId = DeviceId, friendName = name };
+        Create("InsertFriendsByIdData", "Friends", friend, "ADDFRIENDS");
     }
 
     #endregion

@@ -10,6 +10,6 @@ public class ServiceFactory
         {
             return new BmobService();
         }
-        throw new ArgumentException("unknown service: " + serviceName);
+        throw new ArgumentException("未知服务：" + serviceName);
     }
 }

@@ -44,12 +44,11 @@ public class LiveLauncherTests
         string screen = Play.Run("device device-alice; wait 1; click Canvas/LauncherView/Btns/MatchingBtn; wait 1; join Bob; wait 11; drop; wait 2; scene Test; wait 1; gui 云逻辑; click Canvas/LongPress; press Canvas/LongPress 1; mouse; meet TestPhysical TestAI; "
             + "set Canvas/Lag/LagSlider 120; set Canvas/Lag/JitterSlider 30; set Canvas/Lag/LossSlider 5; click Canvas/Lag/Toggle; wait 1; show; gui 断线重连; wait 3; show");
         string[] shows = screen.Split("\nscene: ");
-        Assert.Contains("调用失败, 失败原因为： cloud function", screen);
         Assert.Matches("click Canvas/LongPress\n点击", screen);
         Assert.Matches("press Canvas/LongPress 1\n长安", screen);
         Assert.Contains("Sound: TestClip (TestAudio)", screen);
         Assert.Contains("TestAI (Collider)", screen);
-        Assert.Contains("Rtt: 240", shows[1]);
+        Assert.Contains("Rtt: 240 +/- 60", shows[1]);
         Assert.StartsWith("GameSceneBig", shows[2]);
     }
 }

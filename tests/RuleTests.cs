@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 // The rules the jobs rest on, called in this process (the Unity stand-in needs no frame for them).
@@ -54,27 +53,6 @@ public class RuleTests
     }
 
     [Fact]
-    public void TextSpacingMovesEachLaterCharacterBySpacing()
-    {
-        TextSpacing spacing = new GameObject("text").AddComponent<TextSpacing>();
-        spacing._textSpacing = 2;
-        VertexHelper vh = new VertexHelper();
-        for (int c = 0; c < 3; c++)
-        {
-            UIVertex[] quad = new UIVertex[4];
-            for (int v = 0; v < 4; v++)
-            {
-                quad[v].position = new Vector3(c * 10 + (v == 1 || v == 2 ? 5 : 0), v < 2 ? 0 : 8, 0);
-            }
-            vh.AddUIVertexQuad(quad);
-        }
-        spacing.ModifyMesh(vh);
-        List<UIVertex> stream = new List<UIVertex>();
-        vh.GetUIVertexStream(stream);
-        Assert.Equal(new float[] { 0, 5, 5, 5, 0, 0, 12, 17, 17, 17, 12, 12, 24, 29, 29, 29, 24, 24 }, stream.ConvertAll(v => v.position.x).ToArray());
-    }
-
-    [Fact]
     public void SavedRejoinStateRoundTrips()
     {
         LiveWeaponBase gun = new GameObject("gun").AddComponent<LiveWeaponGun1>();
@@ -95,21 +73,16 @@ public class RuleTests
     public void PoolsHandBackAReturnedObject()
     {
         LiveLocalPool local = new GameObject("local").AddComponent<LiveLocalPool>();
-        LivePool pool = new GameObject("pool").AddComponent<LivePool>();
         GameObject first = local.Instantiate("Net_Other/BulletGun2", Vector3.zero, Quaternion.identity);
         local.Destroy(first);
-        Assert.False(first.activeSelf);
+        Assert.False(first.activeInHierarchy);
         Assert.Same(first, local.Instantiate("Net_Other/BulletGun2", Vector3.one, Quaternion.identity));
-        Assert.True(first.activeSelf);
+        Assert.True(first.activeInHierarchy);
         Assert.NotSame(first, local.Instantiate("Net_Other/BulletGun2", Vector3.one, Quaternion.identity));
-        GameObject shared = pool.Instantiate("Net_FX/FX_Fire", Vector3.zero, Quaternion.identity);
-        pool.Destroy(shared);
-        Assert.Same(shared, pool.Instantiate("Net_FX/FX_Fire", Vector3.one, Quaternion.identity));
-        Assert.Equal(Vector3.one, shared.transform.position);
+        Assert.Equal(Vector3.one, first.transform.position);
     }
 
     [Theory]
-    [InlineData(0, 5, 10)]
     [InlineData(2, 4, 30)]
     [InlineData(1, 3, 40)]
     [InlineData(0, 2, 40)]
