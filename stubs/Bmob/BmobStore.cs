@@ -6,7 +6,7 @@ using LitJson;
 
 namespace cn.bmob.json
 {
-    // Reads {"Table": [ {field: value, ...}, ... ], ...}; numbers become double.
+    // Reads {"Table": [ {field: value, ...}, ... ], ...}: the values a table writes (text, true/false, numbers, which become double).
     public static class BmobJson
     {
         public static Dictionary<string, List<IDictionary<string, object>>> ReadTables(string json)
@@ -37,9 +37,7 @@ namespace cn.bmob.json
             if (data.IsString) return (string)data;
             if (data.IsBoolean) return (bool)data;
             if (data.IsInt) return (double)(int)data;
-            if (data.IsLong) return (double)(long)data;
-            if (data.IsDouble) return (double)data;
-            return data.ToJson();
+            return (double)data;
         }
     }
 }

@@ -10,7 +10,7 @@ namespace DG.Tweening
 
     public enum LoopType { Restart, Yoyo }
 
-    // Accepted and kept; every tween runs linearly.
+    // Accepted; every tween runs linearly.
     public enum Ease { Linear, OutQuart, InOutBack, InOutFlash }
 
     public class Tweener
@@ -22,7 +22,6 @@ namespace DG.Tweening
         internal float duration, delay, elapsed, position;
         internal int loops = 1;
         internal LoopType loopType;
-        internal Ease ease;
         internal TweenCallback onComplete;
         internal bool started, killed;
 
@@ -41,7 +40,6 @@ namespace DG.Tweening
 
         public Tweener SetEase(Ease ease)
         {
-            this.ease = ease;
             return this;
         }
 
@@ -118,7 +116,7 @@ namespace DG.Tweening
             return t;
         }
 
-        internal static int Kill(object id, bool complete)
+        internal static int Kill(object id)
         {
             int n = 0;
             foreach (Tweener t in tweens.ToArray())
@@ -127,10 +125,6 @@ namespace DG.Tweening
                 {
                     n++;
                     tweens.Remove(t);
-                    if (complete)
-                    {
-                        t.Complete();
-                    }
                     t.killed = true;
                 }
             }
@@ -242,10 +236,10 @@ namespace DG.Tweening
             });
         }
 
-        // Kills the tweens started on this component; with complete they first jump to their end.
+        // Kills the tweens started on this component where they stand (every caller passes complete = false).
         public static int DOKill(this Component target, bool complete = false)
         {
-            return DOTweenComponent.Kill(target, complete);
+            return DOTweenComponent.Kill(target);
         }
     }
 }

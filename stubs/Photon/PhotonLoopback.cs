@@ -60,7 +60,7 @@ public static class PhotonLoopback
         return p == null ? null : PhotonNetwork.Create(PhotonNetwork.room, prefab, position, rotation, p.ID);
     }
 
-    // A remote player's RPC reaches this client: runs the method on the view, sender = that player.
+    // A remote player's RPC reaches this client: runs the method on the view.
     public static void RpcFrom(string name, int viewId, string method, params object[] args)
     {
         PhotonPlayer p = Remote(name);
@@ -70,7 +70,7 @@ public static class PhotonLoopback
             Debug.LogWarning("RpcFrom " + name + ": no view " + viewId);
             return;
         }
-        PhotonNetwork.Execute(v, method, args ?? new object[0], p);
+        PhotonNetwork.Execute(v, method, args ?? new object[0]);
     }
 
     // A remote player's serialized state reaches this client: each IPunObservable of the view's object reads the values, sender = that player.

@@ -141,14 +141,9 @@ public static class PhotonNetwork
             }
             while (FindRoom(roomName) != null);
         }
-        else if (FindRoom(roomName) != null)
-        {
-            Fail("OnPhotonCreateRoomFailed", 32766, "A game with the specified id already exist.");
-            return true;
-        }
         Room r = NewRoom(roomName, roomOptions ?? new RoomOptions());
         AddActor(r, player);
-        Enter(r, true);
+        Enter(r);
         return true;
     }
 
@@ -169,7 +164,7 @@ public static class PhotonNetwork
             return true;
         }
         AddActor(r, player);
-        Enter(r, false);
+        Enter(r);
         return true;
     }
 
@@ -181,14 +176,12 @@ public static class PhotonNetwork
         }
         Prune();
         Room r = FindRoom(roomName);
-        string error = r == null ? "Game does not exist" : !r.IsOpen ? "Game closed" : r.Full ? "Game full" : null;
-        if (error != null)
+        if (!Check(r != null && r.IsOpen && !r.Full, "JoinRoom " + roomName + ": the room does not exist, is closed or is full"))
         {
-            Fail("OnPhotonJoinRoomFailed", (short)(r == null ? 32758 : !r.IsOpen ? 32764 : 32765), error);
             return true;
         }
         AddActor(r, player);
-        Enter(r, false);
+        Enter(r);
         return true;
     }
 
@@ -202,9 +195,8 @@ public static class PhotonNetwork
         Prune();
         Room r = FindRoom(roomName);
         PhotonPlayer slot = r == null ? null : r.players.FirstOrDefault(p => p.IsInactive && p.user);
-        if (slot == null)
+        if (!Check(slot != null, "ReJoinRoom " + roomName + ": no inactive slot of this player"))
         {
-            Fail("OnPhotonJoinRoomFailed", 32749, "No inactive slot of this player in room " + roomName);
             return true;
         }
         slot.IsInactive = false;
@@ -215,7 +207,7 @@ public static class PhotonNetwork
         {
             r.masterId = slot.ID;
         }
-        Enter(r, false);
+        Enter(r);
         return true;
     }
 
@@ -269,7 +261,6 @@ public static class PhotonNetwork
             bool on = r != null || online.Contains(name) || name == player.NickName;
             return new FriendInfo { Name = name, IsOnline = on, Room = r != null ? r.Name : "" };
         }).ToList();
-        Later("OnUpdatedFriendList");
         return true;
     }
 
@@ -350,14 +341,10 @@ public static class PhotonNetwork
         }
     }
 
-    static void Enter(Room r, bool created)
+    static void Enter(Room r)
     {
         room = r;
         insideLobby = false;
-        if (created)
-        {
-            Later("OnCreatedRoom");
-        }
         Later("OnJoinedRoom");
         Later(() =>
         {
@@ -401,7 +388,7 @@ public static class PhotonNetwork
             PhotonView v = PhotonView.Find(b.view);
             if (v != null)
             {
-                Execute(v, b.method, b.args, room.players.FirstOrDefault(p => p.ID == b.sender));
+                Execute(v, b.method, b.args);
             }
         }
     }
@@ -447,9 +434,7 @@ public static class PhotonNetwork
 
     // ---- objects ----
 
-    public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, byte group) => Instantiate(prefabName, position, rotation, group, null);
-
-    public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, byte group, object[] data)
+    public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, byte group)
     {
         return Check(room != null, "Instantiate " + prefabName + ": not in a room") ? Create(room, prefabName, position, rotation, player.ID) : null;
     }
@@ -569,12 +554,12 @@ public static class PhotonNetwork
         }
         if (here)
         {
-            Execute(view, method, args, player);
+            Execute(view, method, args);
         }
     }
 
-    // Runs the [PunRPC] method of that name and arguments (optionally + PhotonMessageInfo) on each component of the view's object.
-    internal static void Execute(PhotonView view, string method, object[] args, PhotonPlayer sender)
+    // Runs the [PunRPC] method of that name and arguments on each component of the view's object.
+    internal static void Execute(PhotonView view, string method, object[] args)
     {
         int found = 0;
         foreach (MonoBehaviour mb in view.GetComponents<MonoBehaviour>())
@@ -585,8 +570,7 @@ public static class PhotonNetwork
                 continue;
             }
             found++;
-            object[] a = m.GetParameters().Length == args.Length ? args : args.Concat(new object[] { new PhotonMessageInfo { sender = sender, timestamp = time, photonView = view } }).ToArray();
-            Invoke(mb, m, a);
+            Invoke(mb, m, args);
         }
         if (found == 0)
         {
@@ -597,8 +581,7 @@ public static class PhotonNetwork
 
     static bool Fits(ParameterInfo[] ps, object[] args)
     {
-        int n = ps.Length > 0 && ps[ps.Length - 1].ParameterType == typeof(PhotonMessageInfo) ? ps.Length - 1 : ps.Length;
-        return n == args.Length && Enumerable.Range(0, n).All(i =>
+        return ps.Length == args.Length && Enumerable.Range(0, ps.Length).All(i =>
             args[i] == null ? !ps[i].ParameterType.IsValueType : ps[i].ParameterType.IsInstanceOfType(args[i])
                 || (ps[i].ParameterType.IsEnum && Enum.GetUnderlyingType(ps[i].ParameterType).IsInstanceOfType(args[i])));   // an enum travels as its number
     }

@@ -38,8 +38,6 @@ public class PhotonPlayer
             }
         }
     }
-
-    public override string ToString() => "#" + ID + " '" + NickName + "'";
 }
 
 public class RoomInfo
@@ -163,16 +161,8 @@ namespace ExitGames.Demos.DemoAnimator
 {
     public class LoaderAnime : MonoBehaviour
     {
-        public bool isAnimating;
-
-        public void StartLoaderAnimation() => Set(true);
-        public void StopLoaderAnimation() => Set(false);
-
         // The spinning loader is seen as a log line.
-        void Set(bool on)
-        {
-            isAnimating = on;
-            Debug.Log(on ? "Loader: spinning" : "Loader: stopped");
-        }
+        public void StartLoaderAnimation() => Debug.Log("Loader: spinning");
+        public void StopLoaderAnimation() => Debug.Log("Loader: stopped");
     }
 }

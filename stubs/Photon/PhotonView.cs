@@ -51,10 +51,8 @@ public class PhotonView : Photon.MonoBehaviour
 
     public void RPC(string methodName, PhotonTargets target, params object[] parameters)
     {
-        bool buffered = target == PhotonTargets.AllBuffered || target == PhotonTargets.OthersBuffered || target == PhotonTargets.AllBufferedViaServer;
-        bool here = target != PhotonTargets.Others && target != PhotonTargets.OthersBuffered
-            && (target != PhotonTargets.MasterClient || PhotonNetwork.isMasterClient);
-        PhotonNetwork.Rpc(this, methodName, parameters, buffered, here);
+        bool here = target != PhotonTargets.MasterClient || PhotonNetwork.isMasterClient;
+        PhotonNetwork.Rpc(this, methodName, parameters, target == PhotonTargets.AllBuffered, here);
     }
 
     // One sent to another client is logged: that client is the example's part.
@@ -76,7 +74,7 @@ public static class PhotonGameObjectExtensions
 [AttributeUsage(AttributeTargets.Method)]
 public class PunRPC : Attribute { }
 
-public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffered, AllViaServer, AllBufferedViaServer }
+public enum PhotonTargets { All, MasterClient, AllBuffered, AllViaServer }
 
 public class PhotonMessageInfo
 {
