@@ -9,7 +9,7 @@ namespace UnityEngine
     {
         public static float time { get { return Host.frame / 30f; } }
         public static float deltaTime { get { return 1f / 30f; } }
-        public static float fixedDeltaTime { get { return 1f / 30f; } set { } }
+        public static float fixedDeltaTime { get { return 1f / 30f; } }
     }
 
     public static class Debug
@@ -51,14 +51,10 @@ namespace UnityEngine
         public static string deviceUniqueIdentifier = "device-local";
     }
 
+    // The keys the scripts read (Unity's numbers).
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-        LeftShift = 304, LeftControl = 306,
-        Mouse0 = 323, Mouse1, Mouse2
+        B = 98, E = 101, I = 105, Q = 113, T = 116
     }
 
     public struct Touch
@@ -97,27 +93,7 @@ namespace UnityEngine
     {
         // A registered prefab's template, else a blank placeholder GameObject (the same one for the same path).
         public static Object Load(string path) { return Host.Template(path); }
-        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-        public static Object Load(string path, Type type)
-        {
-            if (type.IsAssignableFrom(typeof(GameObject)))
-            {
-                return Load(path);
-            }
-            if (typeof(Component).IsAssignableFrom(type))
-            {
-                return Host.Template(path).GetComponent(type);
-            }
-            string key = path + ":" + type.FullName;
-            Object o;
-            if (!Host.assets.TryGetValue(key, out o))
-            {
-                o = (Object)Activator.CreateInstance(type, true);
-                o.name = path.Substring(path.LastIndexOf('/') + 1);
-                Host.assets[key] = o;
-            }
-            return o;
-        }
+        public static T Load<T>(string path) where T : Object { return (T)Load(path); }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

@@ -13,7 +13,7 @@ namespace UnityEngine
         static readonly Dictionary<string, Func<GameObject>> prefabs = new Dictionary<string, Func<GameObject>>();
         internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
         internal static readonly List<GameObject> live = new List<GameObject>();
-        internal static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
+        internal static readonly List<Object> pendingDestroy = new List<Object>();
         internal static readonly List<Coroutine> routines = new List<Coroutine>();
         internal static readonly List<string> guiPresses = new List<string>();
         static readonly Dictionary<string, MethodInfo[]> methods = new Dictionary<string, MethodInfo[]>();
@@ -65,13 +65,10 @@ namespace UnityEngine
             StepCoroutines();
             Broadcast("LateUpdate");
             Broadcast("OnGUI");
-            foreach (KeyValuePair<Object, float> d in pendingDestroy.ToArray())
+            foreach (Object d in pendingDestroy.ToArray())
             {
-                if (d.Value <= Time.time + 1e-4f)
-                {
-                    pendingDestroy.Remove(d);
-                    DestroyNow(d.Key);
-                }
+                pendingDestroy.Remove(d);
+                DestroyNow(d);
             }
             string scene = pendingScene;
             pendingScene = null;
@@ -177,14 +174,8 @@ namespace UnityEngine
             {
                 throw new ArgumentException("The Object you want to instantiate is null.");
             }
-            Component comp = original as Component;
-            GameObject src = comp != null ? comp.go : original as GameObject;
-            if (src == null)
-            {
-                Object copy = original.ShallowCopy();
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
+            // The scripts instantiate only GameObjects, never a component or an asset.
+            GameObject src = (GameObject)original;
             GameObject made = null;
             Build(() =>
             {
@@ -208,12 +199,7 @@ namespace UnityEngine
                 }
                 return made;
             });
-            if (comp == null)
-            {
-                return made;
-            }
-            int i = src.components.IndexOf(comp);
-            return i < made.components.Count && made.components[i].GetType() == comp.GetType() ? made.components[i] : made.GetComponent(comp.GetType());
+            return made;
         }
         // --- destroy ---
         internal static void DestroyNow(Object o)
@@ -230,14 +216,6 @@ namespace UnityEngine
             }
             if (c != null)
             {
-                if (c is MonoBehaviour && ((MonoBehaviour)c).awoken && !c.go.template)
-                {
-                    if (IsEnabled(c) && c.go.activeInHierarchy)
-                    {
-                        Call(c, "OnDisable", false, null);
-                    }
-                    Call(c, "OnDestroy", false, null);
-                }
                 c.destroyed = true;
                 c.go.components.Remove(c);
                 return;
@@ -247,22 +225,6 @@ namespace UnityEngine
             {
                 o.destroyed = true;
                 return;
-            }
-            if (!g.template)
-            {
-                bool active = g.activeInHierarchy;
-                foreach (Component x in g.components.ToArray())
-                {
-                    MonoBehaviour mb = x as MonoBehaviour;
-                    if (mb != null && mb.awoken && !x.destroyed)
-                    {
-                        if (active && mb.enabled)
-                        {
-                            Call(mb, "OnDisable", false, null);
-                        }
-                        Call(mb, "OnDestroy", false, null);
-                    }
-                }
             }
             foreach (Transform child in g.transform.children.ToArray())
             {
@@ -305,10 +267,6 @@ namespace UnityEngine
             {
                 mb.awoken = true;
                 Call(mb, "Awake", false, null);
-                if (mb.enabled && !mb.destroyed && mb.go.activeInHierarchy)
-                {
-                    Call(mb, "OnEnable", false, null);
-                }
             }
         }
         static void WakeObject(GameObject g)
@@ -321,7 +279,7 @@ namespace UnityEngine
                 }
             }
         }
-        // Called after activeSelf or the parent changed: Awake/OnEnable or OnDisable down the subtree.
+        // Called after SetActive or the parent changed: Awake down the subtree that became active.
         internal static void ActiveChanged(GameObject g, bool was)
         {
             if (g.template || g.destroyed || g.activeInHierarchy == was)
@@ -346,14 +304,6 @@ namespace UnityEngine
                         Wake(mb);
                     }
                 }
-                else if (mb.awoken && mb.enabled)
-                {
-                    Call(mb, on ? "OnEnable" : "OnDisable", false, null);
-                }
-                if (!on)
-                {
-                    mb.StopAllCoroutines();
-                }
             }
             foreach (Transform child in g.transform.children.ToArray())
             {
@@ -361,14 +311,6 @@ namespace UnityEngine
                 {
                     Toggle(child.go, on);
                 }
-            }
-        }
-        internal static void EnabledChanged(Behaviour b)
-        {
-            MonoBehaviour mb = b as MonoBehaviour;
-            if (mb != null && mb.awoken && !mb.destroyed && mb.go.activeInHierarchy)
-            {
-                Call(mb, mb.enabled ? "OnEnable" : "OnDisable", false, null);
             }
         }
         static void RunStarts()

@@ -32,15 +32,13 @@ namespace UnityEngine
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Host.Clone(original, position, rotation); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Host.Clone(original, null, null); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Host.Clone(original, position, rotation); }
-        internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
 
         // --- Destroy ---
-        public static void Destroy(Object obj) { Destroy(obj, 0f); }
-        public static void Destroy(Object obj, float t)
+        public static void Destroy(Object obj)
         {
             if (!Dead(obj))
             {
-                Host.pendingDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
+                Host.pendingDestroy.Add(obj);
             }
         }
         public static void DontDestroyOnLoad(Object target)
@@ -103,7 +101,7 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject(string name, params Type[] components)
+        public GameObject(string name)
         {
             this.name = name;
             template = Host.templating > 0;
@@ -112,10 +110,6 @@ namespace UnityEngine
                 Host.live.Add(this);
             }
             Attach(new RectTransform());
-            foreach (Type t in components)
-            {
-                AddComponent(t);
-            }
         }
         internal void Attach(Component c)
         {
@@ -125,7 +119,6 @@ namespace UnityEngine
 
         public Transform transform { get { return (Transform)components[0]; } }
         public GameObject gameObject { get { return this; } }
-        public bool activeSelf { get { return activeFlag; } }
         public bool activeInHierarchy
         {
             get
@@ -257,19 +250,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        bool enabledFlag = true;
-        public bool enabled
-        {
-            get { return enabledFlag; }
-            set
-            {
-                if (enabledFlag != value)
-                {
-                    enabledFlag = value;
-                    Host.EnabledChanged(this);
-                }
-            }
-        }
+        public bool enabled = true;
     }
 
     public class MonoBehaviour : Behaviour
@@ -277,16 +258,6 @@ namespace UnityEngine
         internal bool awoken, started;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
-        public void StopAllCoroutines()
-        {
-            foreach (Coroutine c in Host.routines)
-            {
-                if (ReferenceEquals(c.owner, this))
-                {
-                    c.done = true;
-                }
-            }
-        }
         public static void print(object message) { Debug.Log(message); }
     }
 

@@ -1,12 +1,11 @@
 // Stand-in for Unity (UnityEngine): Transform hierarchy (world/local pose, paths) and RectTransform.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
+    public enum Space { World }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentT;
         internal readonly List<Transform> children = new List<Transform>();
@@ -18,7 +17,6 @@ namespace UnityEngine
         public Transform root { get { return (object)parentT == null ? this : parentT.root; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         public Vector3 position
         {
@@ -46,17 +44,10 @@ namespace UnityEngine
             return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));
         }
         static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
+        // Space.World, the only space the scripts pass.
         public void Rotate(Vector3 euler, Space space)
         {
-            Quaternion q = Quaternion.Euler(euler);
-            if (space == Space.Self)
-            {
-                localRotation = localRotation * q;
-            }
-            else
-            {
-                rotation = q * rotation;
-            }
+            rotation = Quaternion.Euler(euler) * rotation;
         }
 
         public void SetParent(Transform p) { SetParent(p, true); }

@@ -8,10 +8,8 @@ namespace UnityEngine.UI
     public struct UIVertex
     {
         public Vector3 position;
-        public Color color;
-        public Vector2 uv0;
 
-        public static UIVertex simpleVert = new UIVertex { position = Vector3.zero, color = Color.white, uv0 = Vector2.zero };
+        public static UIVertex simpleVert = new UIVertex { position = Vector3.zero };
     }
 
     public class VertexHelper
@@ -21,12 +19,6 @@ namespace UnityEngine.UI
 
         public int currentVertCount { get { return verts.Count; } }
         public int currentIndexCount { get { return indices.Count; } }
-
-        public void Clear()
-        {
-            verts.Clear();
-            indices.Clear();
-        }
 
         public void AddVert(UIVertex v)
         {

@@ -1,6 +1,6 @@
 // Stand-in for Unity (UnityEngine, UnityEngine.AI, UnityEngine.Analytics): plain audio (a played sound is
 // logged), Animator (parameters kept; layer 0 is "Run" while Speed_f > 0.1, else "Idle"), NavMeshAgent
-// (keeps its destination) and Analytics (an event is logged).
+// (does nothing) and Analytics (an event is logged).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -17,11 +17,6 @@ namespace UnityEngine
         public AudioClip clip;
 
         public void PlayOneShot(AudioClip clip)
-        {
-            PlayOneShot(clip, 1);
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
         {
             if (clip == null)
             {
@@ -85,32 +80,26 @@ namespace UnityEngine.AI
 {
     public class NavMeshAgent : Behaviour
     {
-        public Vector3 destination;
-        public bool isStopped;
-
         public bool SetDestination(Vector3 target)
         {
-            destination = target;
             return true;
         }
 
-        public void Stop() { isStopped = true; }
-        public void Resume() { isStopped = false; }
+        public void Stop() { }
+        public void Resume() { }
     }
 }
 
 namespace UnityEngine.Analytics
 {
-    public enum AnalyticsResult { Ok }
-
     public static class Analytics
     {
-        public static AnalyticsResult CustomEvent(string customEventName)
+        public static void CustomEvent(string customEventName)
         {
-            return CustomEvent(customEventName, null);
+            CustomEvent(customEventName, null);
         }
 
-        public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
+        public static void CustomEvent(string customEventName, IDictionary<string, object> eventData)
         {
             string line = "Analytics: " + customEventName;
             if (eventData != null)
@@ -121,7 +110,6 @@ namespace UnityEngine.Analytics
                 }
             }
             Debug.Log(line);
-            return AnalyticsResult.Ok;
         }
     }
 }

@@ -30,15 +30,6 @@ namespace UnityEngine
             this.shader = shader;
         }
 
-        public Material(Material source)
-        {
-            name = source.name;
-            shader = source.shader;
-            color = source.color;
-            textures = new Dictionary<string, Texture>(source.textures);
-            offsets = new Dictionary<string, Vector2>(source.offsets);
-        }
-
         public void SetTexture(string name, Texture value) { textures[name] = value; }
         public void SetTextureOffset(string name, Vector2 value) { offsets[name] = value; }
         public Vector2 GetTextureOffset(string name) { Vector2 v; offsets.TryGetValue(name, out v); return v; }
@@ -84,27 +75,16 @@ namespace UnityEngine
     public class Renderer : Component
     {
         private Material[] _materials = new Material[0];
-        private bool instanced;
         public bool enabled = true;
 
-        // As in Unity, the first access gives this renderer its own copies of its materials.
+        // The renderer keeps the materials it is given (no scene shares one, so none is copied).
         public Material[] materials
         {
-            get
-            {
-                if (!instanced)
-                {
-                    for (int i = 0; i < _materials.Length; i++)
-                    {
-                        _materials[i] = _materials[i] == null ? new Material((Shader)null) : new Material(_materials[i]);
-                    }
-                    instanced = true;
-                }
-                return (Material[])_materials.Clone();
-            }
-            set { _materials = (Material[])value.Clone(); instanced = true; }
+            get { return (Material[])_materials.Clone(); }
+            set { _materials = (Material[])value.Clone(); }
         }
 
+        // A renderer with none gets one plain new material on first access.
         public Material material
         {
             get
@@ -112,9 +92,8 @@ namespace UnityEngine
                 if (_materials.Length == 0)
                 {
                     _materials = new Material[] { new Material((Shader)null) };
-                    instanced = true;
                 }
-                return materials[0];
+                return _materials[0];
             }
             set { materials = new Material[] { value }; }
         }
@@ -144,16 +123,10 @@ namespace UnityEngine
         public Color endColor = Color.white;
         public bool useWorldSpace = true;
 
-        public int positionCount
+        public int numPositions
         {
             get { return points.Length; }
             set { System.Array.Resize(ref points, Mathf.Max(0, value)); }
-        }
-
-        public int numPositions
-        {
-            get { return positionCount; }
-            set { positionCount = value; }
         }
 
         public void SetPosition(int index, Vector3 position) { points[index] = position; }

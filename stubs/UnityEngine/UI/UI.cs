@@ -29,9 +29,7 @@ namespace UnityEngine.UI
         protected virtual void OnPopulateMesh(VertexHelper vh) { }
     }
 
-    public abstract class MaskableGraphic : Graphic { }
-
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public virtual string text { get; set; } = "";
 
@@ -51,7 +49,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         private float _fillAmount = 1;
         public Sprite sprite;
@@ -65,20 +63,14 @@ namespace UnityEngine.UI
 
     public struct ColorBlock
     {
-        public Color normalColor;
-        public Color highlightedColor;
         public Color pressedColor;
-        public Color disabledColor;
 
         public static ColorBlock defaultColorBlock
         {
             get
             {
                 ColorBlock cb = new ColorBlock();
-                cb.normalColor = new Color(1f, 1f, 1f, 1f);
-                cb.highlightedColor = new Color(0.96f, 0.96f, 0.96f, 1f);
                 cb.pressedColor = new Color(0.784f, 0.784f, 0.784f, 1f);
-                cb.disabledColor = new Color(0.784f, 0.784f, 0.784f, 0.5f);
                 return cb;
             }
         }
