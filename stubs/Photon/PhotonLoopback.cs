@@ -12,7 +12,7 @@ public static class PhotonLoopback
             Debug.LogWarning("AddPlayer " + name + ": the client is not in a room");
             return;
         }
-        if (!PhotonNetwork.room.IsOpen || PhotonNetwork.room.Full)
+        if (!PhotonNetwork.room.Open)
         {
             Debug.LogWarning("AddPlayer " + name + ": the room is closed or full");
             return;

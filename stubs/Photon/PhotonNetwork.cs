@@ -154,7 +154,7 @@ public static class PhotonNetwork
             return false;
         }
         Prune();
-        Room r = rooms.FirstOrDefault(x => x.IsOpen && x.IsVisible && !x.Full
+        Room r = rooms.FirstOrDefault(x => x.Open && x.IsVisible
             && (expectedMaxPlayers == 0 || x.MaxPlayers == expectedMaxPlayers)
             && (expectedCustomRoomProperties == null || expectedCustomRoomProperties.All(e =>
                 x.lobbyProps.Contains(e.Key as string) && Equals(x.CustomProperties[e.Key], e.Value))));
@@ -176,7 +176,7 @@ public static class PhotonNetwork
         }
         Prune();
         Room r = FindRoom(roomName);
-        if (!Check(r != null && r.IsOpen && !r.Full, "JoinRoom " + roomName + ": the room does not exist, is closed or is full"))
+        if (!Check(r != null && r.Open, "JoinRoom " + roomName + ": the room does not exist, is closed or is full"))
         {
             return true;
         }

@@ -64,7 +64,7 @@ public class Room : RoomInfo
 
     internal class NetObj { public string prefab; public Vector3 position; public Quaternion rotation; public int id, owner; }
     internal class BufferedRpc { public int view, sender; public string method; public object[] args; }
-    internal bool Full => MaxPlayers > 0 && players.Count >= MaxPlayers;   // inactive slots count
+    internal bool Open => IsOpen && !(MaxPlayers > 0 && players.Count >= MaxPlayers);   // the server takes a joiner: open and not full (inactive slots count)
     internal PhotonPlayer Master => players.Find(p => p.ID == masterId && !p.IsInactive);
 }
 

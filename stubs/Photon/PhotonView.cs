@@ -91,7 +91,7 @@ public class PhotonStream
     public PhotonStream(bool write, object[] data)
     {
         isWriting = write;
-        values = new Queue<object>(data ?? new object[0]);
+        values = new Queue<object>(data);
     }
 
     public bool isWriting { get; private set; }
