@@ -8,7 +8,7 @@ using UnityEngine.UI;
 // easy to use !
 // Usage: EventTriggerListener.Get(gameObject).onClick = YourFunctionHere;
 
-public class EventTriggerListener: UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerExitHandler, IPointerClickHandler {
+public class EventTriggerListener: UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, IPointerClickHandler, ISelectHandler, IUpdateSelectedHandler {
     bool isPointerDown = false;
     bool longPressTriggered = false;
     [Tooltip("How long must pointer be down on this object to trigger a long press")]

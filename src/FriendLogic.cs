@@ -67,6 +67,10 @@ public class FriendLogic : BaseLogic {
     }
     bool CheckFriendIsExist(string name)
     {
+        if (friendsData == null)
+        {
+            return false;
+        }
         FriendsData data = friendsData.Find(f => f.friendName == name);
 
         if (data==null)

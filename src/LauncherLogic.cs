@@ -100,7 +100,7 @@ public class LauncherLogic : BaseLogic
         liveServerList.Add(new LiveServer("ns.exitgames.com", CloudRegionCode.jp));
         liveServerList.Add(new LiveServer("ns.exitgames.com", CloudRegionCode.us));
         liveServerList.Add(new LiveServer("ns.exitgames.com", CloudRegionCode.none));
-        selectServerValue = PlayerPrefs.GetInt("selectServerValue");
+        selectServerValue = PlayerPrefs.GetInt("selectServerValue", DEFAULT_SERVER_VALUE);
         launcherView.SetDropdwonValue(selectServerValue);
     }
 
@@ -549,6 +549,8 @@ public class LauncherLogic : BaseLogic
     public void OnDisconnectedFromPhoton(Message obj)
     {
         isConnecting = false;
+        matchingTime = 0;
+        launcherView.EnableMatchingBtn();
         launcherView.SetMatchingBtnText("匹配");
     }
 

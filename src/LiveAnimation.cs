@@ -52,13 +52,13 @@ public class LiveAnimation : Photon.MonoBehaviour
 
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.I))
+        if (photonView.isMine && Input.GetKeyDown(KeyCode.I))
         {
             _animator.SetTrigger("Attack");
             Debug.Log(_animator.GetBool("BeHit"));
         }
 
-        if (Input.GetKeyDown(KeyCode.B))
+        if (photonView.isMine && Input.GetKeyDown(KeyCode.B))
         {
             _animator.SetTrigger("BeHit");
             Debug.Log(_animator.GetBool("BeHit"));

@@ -32,6 +32,10 @@ public class LiveAudio : MonoBehaviour
 
     public void PlayFootStepAudio()
     {
+        if (!isPlayAudio)
+        {
+            return;
+        }
         // StepDeley works as a countdown: a step plays once it drops below zero, then it is reset
         // to the clip length.
         if (StepDeley < 0)

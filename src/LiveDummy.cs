@@ -10,8 +10,8 @@ public class LiveDummy : Photon.MonoBehaviour
             string skinNo = ServiceDataManager.playerData.currSkinNo;
             SkinData sd = ServiceDataManager.FindSkinDataByNO(skinNo);
             photonView.RPC("SetPlayerSkinShow", PhotonTargets.AllBuffered, sd.SkinTexture, sd.SkinBone);
+            StartCoroutine(DeleyDestroy());
         }
-        StartCoroutine(DeleyDestroy());
     }
 
     /// <summary>

@@ -81,6 +81,9 @@ public class LiveFastJoin : Photon.PunBehaviour
     /// </summary>
     public override void OnDisconnectedFromPhoton()
     {
-        loaderAnime.StopLoaderAnimation();
+        if (this.loaderAnime != null)
+        {
+            this.loaderAnime.StopLoaderAnimation();
+        }
     }
 }

@@ -113,8 +113,10 @@ public class LiveGameManager : Photon.MonoBehaviour, IPunObservable
                 _BaseMode = new LiveTeamMode();
                 break;
             case GameMode.Offline:
+                _BaseMode = new BaseMode();
                 break;
             default:
+                _BaseMode = new BaseMode();
                 break;
         }
         _BaseMode.InitMode(createPlayerParent);

@@ -172,7 +172,10 @@ public class LiveLauncher : PunBehaviour
 
     public override void OnDisconnectedFromPhoton()
     {
-        loaderAnime.StopLoaderAnimation();
+        if (loaderAnime != null)
+        {
+            loaderAnime.StopLoaderAnimation();
+        }
         isConnecting = false;
     }
 

@@ -165,7 +165,12 @@ public class LivePropsManager : Photon.PunBehaviour
     [PunRPC]
     public void SetWeaponParent(int viewId, WeaponType weaponType)
     {
-        Transform weapon = PhotonView.Find(viewId).transform;
+        PhotonView weaponView = PhotonView.Find(viewId);
+        if (weaponView == null)
+        {
+            return;
+        }
+        Transform weapon = weaponView.transform;
 
         if (weaponType == WeaponType.Gun)
         {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class LiveStaticValue
@@ -62,7 +63,7 @@ public class LiveStaticValue
 
     public static void SetPlayerPosi(Vector3 value)
     {
-        string valueStr = value.x + "," + value.y + "," + value.z;
+        string valueStr = value.x.ToString(CultureInfo.InvariantCulture) + "," + value.y.ToString(CultureInfo.InvariantCulture) + "," + value.z.ToString(CultureInfo.InvariantCulture);
         PlayerPrefs.SetString("PlayerPosi", valueStr);
     }
 
@@ -71,9 +72,9 @@ public class LiveStaticValue
         string value = PlayerPrefs.GetString("PlayerPosi");
         var kv = value.Split(new char[] { ',' });
         Vector3 valueV3 = Vector3.zero;
-        valueV3.x = float.Parse(kv[0]);
-        valueV3.y = float.Parse(kv[1]);
-        valueV3.z = float.Parse(kv[2]);
+        valueV3.x = float.Parse(kv[0], CultureInfo.InvariantCulture);
+        valueV3.y = float.Parse(kv[1], CultureInfo.InvariantCulture);
+        valueV3.z = float.Parse(kv[2], CultureInfo.InvariantCulture);
 
         return valueV3;
     }

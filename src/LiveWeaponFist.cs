@@ -19,6 +19,7 @@ public class LiveWeaponFist : LiveWeaponBase
         base.Shoot();
 
         checkIndex = 0;
+        checkDeley = 0.2f;
         isShoot = true;
         return true;
     }

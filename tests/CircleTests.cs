@@ -44,7 +44,8 @@ public class CircleTests
     [Fact]
     public void ALostConnectionRejoinsTheMatchWithItsState()
     {
-        string screen = Play.Run(Play.ToMatch + "meet Player/LivePlayer Net_Pickup/PropsFood; meet Player/LivePlayer Net_Pickup/WeasSA_Wep_SledgeHammer; wait 0.1; click Canvas/Weapons/ListTool/Weapon1; "
+        string screen = Play.Run(Play.ToMatch + "meet Player/LivePlayer Net_Pickup/PropsFood; meet Player/LivePlayer Net_Pickup/WeasSA_Wep_SledgeHammer; meet Player/LivePlayer Net_Pickup/WeasDoublebarrelShotgun; wait 0.1; "
+            + "click Canvas/PackgeBtn; click \"Canvas/Packge/PropItem (7)\"; click Canvas/Packge/Drop; click Canvas/PackgeBtn; click Canvas/Weapons/ListTool/Weapon1; "
             + "stick MoveJoystick 1 0; wait 1; stick MoveJoystick 0 0; rpc Bob 1001 RPCBeHit 0.3 1 Bob; wait 1; show; drop; wait 1; show; click Canvas/ConfirmBox/Background/Yes; wait 3; show; "
             + "sync Bob 2 200.0 100.0 10,1,10 20,1,20 1 false 30.0 0.0 0.0 false true 300.0 0,0,0; wait 0.1; look PoisonCircle/MaxCircle");
         string[] shows = screen.Split("\nscene: ");
@@ -57,6 +58,7 @@ public class CircleTests
         Assert.Contains(place, shows[3]);
         Assert.Contains("Canvas/Tool/ListTool/Food/Name: 食物", shows[3]);
         Assert.DoesNotContain("Net_Weapon/SA_Wep_SledgeHammer at (0.0, 0.0, 0.0)", shows[3]);
+        Assert.DoesNotContain("Error", screen);
         Assert.Contains("PoisonCircle/MaxCircle: active at (10.0, 1.0, 10.0) y 0; LineRenderer shown alpha 1.00 shader Mobile/Particles/Additive offset (0.0, 0.0), 129 points from (200.0, 0.0, 0.0)", shows[3]);
     }
 

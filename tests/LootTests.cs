@@ -78,6 +78,13 @@ public class LootTests
     }
 
     [Fact]
+    public void EachPunchOfTheFistHitsAfterItsShortDelay()
+    {
+        string screen = Play.Run(ToMatch + "spawn Bob Player/LivePlayer1 -67.2 15.5; touch AttackJoystick2 down; wait 0.1; touch AttackJoystick2 up; wait 1.5; touch AttackJoystick2 down; wait 0.1; touch AttackJoystick2 up; wait 0.3");
+        Assert.Matches("wait 1.5\n(RPC RPCBeHit\\(0.05, 1, Alice\\) to Bob\n){2}(.|\n)*wait 0.3\nRPC RPCBeHit", screen);
+    }
+
+    [Fact]
     public void TheLastPlayerAliveWins()
     {
         string screen = Play.Run(ToMatch + "spawn Bob Player/LivePlayer1 -60 11; wait 20; leave Bob; wait 1.5; show; click Canvas/HUD/LeaveBtn; click Canvas/ConfirmBox/Background/Yes; wait 2; click Canvas/LauncherView/Btns/RankBtn; wait 1; show");

@@ -23,6 +23,15 @@ public class MatchTests
         Assert.Contains("MatchingBtn: 匹配", screen);
     }
 
+    [Fact]
+    public void ADroppedConnectionLetsMatchingStartAgainWithAFreshWait()
+    {
+        string screen = Play.Run("device device-alice; wait 1; click Canvas/LauncherView/Btns/MatchingBtn; set Canvas/LauncherView/Btns/DropdownServer 2; wait 2; click Canvas/LauncherView/Btns/MatchingBtn; wait 6; drop; wait 1; "
+            + "click Canvas/LauncherView/Btns/MatchingBtn; wait 1; join Bob; wait 5; show");
+        Assert.Contains("MatchingBtn: 放弃匹配", screen);
+        Assert.Contains("scene: Launcher", screen);
+    }
+
     [Theory]
     [InlineData("\"Remark\": \"\" },\n    { \"deviceId\": \"device-bob\"", "\"Remark\": \"Plugin\" },\n    { \"deviceId\": \"device-bob\"", "疑似使用非正常版本，请联系官方确认。")]
     [InlineData("\"gold\": 1000", "\"gold\": -1", "疑似使用非正常版本，请联系官方确认。")]

@@ -7,15 +7,17 @@ public class MenuTests
     [Fact]
     public void NewDeviceCreatesACharacterAndTheMenuFindsItAgain()
     {
-        string screen = Play.Run("wait 1; show; wait 1; type Canvas/LauncherView/Btns/InputName/InputField \"  abc \"; click Canvas/LauncherView/Btns/InputName/EnterName; wait 1; show; set Canvas/LauncherView/Btns/DropdownServer 2; wait 1; scene Launcher; wait 1; show; click Canvas/LauncherView/Btns/ExitBtn; show; click Canvas/ConfirmBox/Background/Yes; show");
+        string screen = Play.Run("wait 1; show; scene Launcher; wait 1; type Canvas/LauncherView/Btns/InputName/InputField \"  abc \"; click Canvas/LauncherView/Btns/InputName/EnterName; wait 1; click Canvas/LauncherView/Btns/RankBtn; wait 1; show; set Canvas/LauncherView/Btns/DropdownServer 2; wait 1; scene Launcher; wait 1; show; click Canvas/LauncherView/Btns/ExitBtn; show; click Canvas/ConfirmBox/Background/Yes; show");
         string[] shows = screen.Split("scene: Launcher");
         Assert.Contains(Btns + "Version: 版本号：2.2", shows[1]);
         Assert.Contains("Canvas/LauncherView/SystemMessageBackground/SystemMessage: 公告\\n", shows[1]);
         Assert.Contains(Btns + "Gold/GoldText: ：0", shows[1]);
         Assert.Contains(Btns + "InputName/InputField: []", shows[1]);
+        Assert.Contains(Btns + "DropdownServer: 4", shows[1]);
         Assert.Contains(Btns + "PlayerName: abc", shows[2]);
         Assert.Contains("新建角色成功！", shows[2]);
         Assert.DoesNotContain("InputName/InputField", shows[2]);
+        Assert.Contains("PlayerRankItem/BestProportion: 0%", shows[2]);
         Assert.Contains(Btns + "PlayerName: abc", shows[3]);
         Assert.Contains(Btns + "DropdownServer: 2", shows[3]);
         Assert.Matches("DropdownServer 2\n> wait 1\n连接ToPhoton", screen);

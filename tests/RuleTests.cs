@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -67,6 +68,15 @@ public class RuleTests
         Assert.Equal(new Vector3(1.5f, 0, -2), LiveStaticValue.GetPlayerPosi());
         Assert.True(LiveStaticValue.GetClientReconnectAndRejoin());
         Assert.Equal(2, LiveStaticValue.GetPlayerProps()["1001"]);
+
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        comma.NumberFormat.NumberDecimalSeparator = ",";
+        CultureInfo.CurrentCulture = comma;
+        LiveStaticValue.SetPlayerPosi(new Vector3(1.5f, 0, -2));
+        Vector3 restored = LiveStaticValue.GetPlayerPosi();
+        CultureInfo.CurrentCulture = culture;
+        Assert.Equal(new Vector3(1.5f, 0, -2), restored);
     }
 
     [Fact]
