@@ -113,8 +113,6 @@ public class LiveGameManager : Photon.MonoBehaviour, IPunObservable
                 _BaseMode = new LiveTeamMode();
                 break;
             case GameMode.Offline:
-                _BaseMode = new BaseMode();
-                break;
             default:
                 _BaseMode = new BaseMode();
                 break;

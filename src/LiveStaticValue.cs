@@ -63,7 +63,7 @@ public class LiveStaticValue
 
     public static void SetPlayerPosi(Vector3 value)
     {
-        string valueStr = value.x.ToString(CultureInfo.InvariantCulture) + "," + value.y.ToString(CultureInfo.InvariantCulture) + "," + value.z.ToString(CultureInfo.InvariantCulture);
+        string valueStr = string.Format(CultureInfo.InvariantCulture, "{0},{1},{2}", value.x, value.y, value.z);
         PlayerPrefs.SetString("PlayerPosi", valueStr);
     }
 

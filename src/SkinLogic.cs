@@ -36,7 +36,7 @@ public class SkinLogic : BaseLogic
         {
             // Covers the case where data finished loading before this logic started, so the
             // OnDataLoadFinish message was missed.
-            SetSkinView(ServiceDataManager.playerData == null ? "000" : ServiceDataManager.playerData.currSkinNo);
+            OnDataLoadFinish(null);
         }
     }
 
