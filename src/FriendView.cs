@@ -55,6 +55,8 @@ public class FriendView : BaseView {
             string[] friendNames = new string[1];
             friendNames[0] = findInput.text;
             PhotonNetwork.FindFriends(friendNames);
+            //搜索结果要在下次刷新好友前读到
+            refreshTime = refreshTimeMax;
             StartCoroutine(CheckFriend());
         }
         else
@@ -141,7 +143,11 @@ public class FriendView : BaseView {
 
             for (int i = 0; PhotonNetwork.Friends!=null&&i < _FriendsItemViewList.Count&&i < PhotonNetwork.Friends.Count; i++)
             {
-                _FriendsItemViewList[i].SetItemValue(PhotonNetwork.Friends[i].Name,PhotonNetwork.Friends[i].IsOnline, PhotonNetwork.Friends[i].IsInRoom, PhotonNetwork.Friends[i].Room);
+                //搜索的玩家也放在PhotonNetwork.Friends里，名字对得上才是这一行的好友
+                if (_FriendsItemViewList[i].transform.Find("FriendText").GetComponent<Text>().text == PhotonNetwork.Friends[i].Name)
+                {
+                    _FriendsItemViewList[i].SetItemValue(PhotonNetwork.Friends[i].Name,PhotonNetwork.Friends[i].IsOnline, PhotonNetwork.Friends[i].IsInRoom, PhotonNetwork.Friends[i].Room);
+                }
             }
 
         }

@@ -50,7 +50,7 @@ public class MenuTests
         string screen = Play.Run("device device-bob; wait 1; click Canvas/LauncherView/Btns/SkinBtn; wait 1; show; click \"Canvas/SkinView/SelectSkinView/Scroll View/Viewport/Content/SKinItem(Clone)/Buy\"; wait 1; show; "
             + "click \"Canvas/SkinView/SelectSkinView/Scroll View/Viewport/Content/SKinItem(Clone)/Buy\"; wait 0.2; show; "
             + "click Canvas/LauncherView/Btns/RankBtn; wait 1; show; click Canvas/LauncherView/Btns/FriendBtn; type Canvas/FriendView/FriendView/FindFriends/InputField Carol; wait 0.2; click Canvas/FriendView/FriendView/FindFriends/Add; wait 1; show; "
-            + "online Carol; click Canvas/FriendView/FriendView/FindFriends/Add; wait 2; show; online Alice Room9; wait 2; click \"Canvas/FriendView/FriendView/Scroll View/Viewport/Content/FriendItem(Clone)/JoinBtn\"; wait 1; show; click Canvas/LauncherView/Btns/MatchingBtn; wait 1; show");
+            + "online Carol; click Canvas/FriendView/FriendView/FindFriends/Add; wait 2; show; type Canvas/FriendView/FriendView/FindFriends/InputField Dave; click Canvas/FriendView/FriendView/FindFriends/Add; wait 1; show; online Alice Room9; wait 2; click \"Canvas/FriendView/FriendView/Scroll View/Viewport/Content/FriendItem(Clone)/JoinBtn\"; wait 1; show; click Canvas/LauncherView/Btns/MatchingBtn; wait 1; show");
         string[] shows = screen.Split("scene: Launcher");
         string item = "Canvas/SkinView/SelectSkinView/Scroll View/Viewport/Content/SKinItem(Clone)/Buy/Text: ";
         Assert.Contains(item + "100", shows[1]);
@@ -64,7 +64,8 @@ public class MenuTests
         Assert.Contains("玩家不存在或当前不在大厅中。", shows[5]);
         Assert.Contains("添加成功", shows[6]);
         Assert.Contains("FriendItem(Clone)/FriendText: Carol", shows[6]);
-        Assert.Contains(Btns + "MatchingBtn: 放弃匹配", shows[7]);
-        Assert.Contains(Btns + "MatchingBtn: 匹配", shows[8]);
+        Assert.Contains("玩家不存在或当前不在大厅中。", shows[7]);
+        Assert.Contains(Btns + "MatchingBtn: 放弃匹配", shows[8]);
+        Assert.Contains(Btns + "MatchingBtn: 匹配", shows[9]);
     }
 }
