@@ -48,7 +48,7 @@ public class LiveFastJoin : Photon.PunBehaviour
         // Only rooms whose "Mode" matches the selected mode are considered, and the size limit 20
         // must match MaxPlayers.
         ExitGames.Client.Photon.Hashtable expectedCustomRoomProperties = new ExitGames.Client.Photon.Hashtable() { { "Mode", LiveLauncherUI.selectModeValue } };
-        PhotonNetwork.JoinRandomRoom(expectedCustomRoomProperties, 20);
+        PhotonNetwork.JoinRandomRoom(expectedCustomRoomProperties, LiveConfig.LIVE_MAX_PLAYER);
     }
     /// <summary>
     /// 进入房间
@@ -70,7 +70,7 @@ public class LiveFastJoin : Photon.PunBehaviour
         {
             CustomRoomPropertiesForLobby = new string[] { "Mode" },
             CustomRoomProperties = new ExitGames.Client.Photon.Hashtable() { { "Mode",LiveLauncherUI.selectModeValue } },
-            MaxPlayers = 20
+            MaxPlayers = LiveConfig.LIVE_MAX_PLAYER
         };
         
         // A null name lets the server assign a unique room name.

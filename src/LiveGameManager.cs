@@ -330,7 +330,7 @@ public class LiveGameManager : Photon.MonoBehaviour, IPunObservable
     void CreateProps()
     {
         //道具生成频率 为 0.05 秒 道具生成个数取服务端配置
-        if (createPropsTime > 0.05f)
+        if (createPropsTime > LiveConfig.LIVE_REFRESH_PROPS_TIME)
         {
             if (createIndex < liveHouseList.Length)
             {
@@ -361,7 +361,7 @@ public class LiveGameManager : Photon.MonoBehaviour, IPunObservable
     void InstantiateProp3(Vector3 createPoint, string createPropName)
     {
         createPoint.x = createPoint.x + UnityEngine.Random.Range(-1f, 1f);
-        createPoint.y = 0.5f;
+        createPoint.y = LiveConfig.LIVE_PROPS_Y_VALUE;
         createPoint.z = createPoint.z + UnityEngine.Random.Range(-1f, 1f);
         float minRange = 0;
         switch (createPropName)
@@ -407,7 +407,7 @@ public class LiveGameManager : Photon.MonoBehaviour, IPunObservable
     void CreateProps_bak2()
     {
         //道具生成频率 为 0.05 秒
-        if (createPropsTime > 0.05f)
+        if (createPropsTime > LiveConfig.LIVE_REFRESH_PROPS_TIME)
         {
             createPropsTime = 0;
 
@@ -423,7 +423,7 @@ public class LiveGameManager : Photon.MonoBehaviour, IPunObservable
                         {
                             Vector3 createPoint = liveHouseList[createIndex].createPropPoints[i].transform.position;
                             createPoint.x = createPoint.x + UnityEngine.Random.Range(-1f, 1f);
-                            createPoint.y = 0.5f;
+                            createPoint.y = LiveConfig.LIVE_PROPS_Y_VALUE;
                             createPoint.z = createPoint.z + UnityEngine.Random.Range(-1f, 1f);
                             if (UnityEngine.Random.value > 0.3f)
                             {

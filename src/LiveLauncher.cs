@@ -155,7 +155,7 @@ public class LiveLauncher : PunBehaviour
         ro.CustomRoomProperties = new ExitGames.Client.Photon.Hashtable() {
             { "Mode", LiveLauncherUI.selectModeValue } 
         };
-        ro.MaxPlayers = 20;
+        ro.MaxPlayers = LiveConfig.LIVE_MAX_PLAYER;
         //开启房间属性
         ro.IsOpen = true;
         //房间是否可见
@@ -167,7 +167,7 @@ public class LiveLauncher : PunBehaviour
     void JoinRandomRoom()
     {
         ExitGames.Client.Photon.Hashtable expectedCustomRoomProperties = new ExitGames.Client.Photon.Hashtable() { { "Mode", LiveLauncherUI.selectModeValue } };
-        PhotonNetwork.JoinRandomRoom(expectedCustomRoomProperties, 20);//设置房间最大人数和模式一致
+        PhotonNetwork.JoinRandomRoom(expectedCustomRoomProperties, LiveConfig.LIVE_MAX_PLAYER);//设置房间最大人数和模式一致
     }
 
     public override void OnDisconnectedFromPhoton()
