@@ -61,7 +61,7 @@ public class HeGizmosCircle : MonoBehaviour
 
 
         float MaxAngle = 2 * Mathf.PI;//一个圆最大的角度
-        float deltaTheta = (float)(MaxAngle / numSegments);//切割的角度
+        float deltaTheta = MaxAngle / numSegments;//切割的角度
         float theta = 0f;
 
         for (int i = 0; i < numSegments + 1; i++)

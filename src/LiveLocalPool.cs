@@ -72,7 +72,7 @@ public class LiveLocalPool : MonoBehaviour {
         }else if (list != null && list.Count == 0) {
             GameObject go2=GetPrefabs(prefabId);
             if (go2 != null) {
-                go = GameObject.Instantiate(go2, position, rotation) as GameObject;
+                go = GameObject.Instantiate(go2, position, rotation);
                 go.name = prefabId;
 
             } else {
@@ -84,7 +84,7 @@ public class LiveLocalPool : MonoBehaviour {
             GameObject go2=GetPrefabs(prefabId);
 
             if (go2!=null){
-                go= GameObject.Instantiate(go2,position,rotation) as GameObject;
+                go= GameObject.Instantiate(go2,position,rotation);
                 go.name = prefabId;
 
             } else {

@@ -140,7 +140,7 @@ public class LivePlayerManager : Photon.PunBehaviour, IPunObservable
         {
             if (photonView.isMine)
             {
-                GameObject _uiGo = Instantiate(PlayerUiPrefab) as GameObject;
+                GameObject _uiGo = Instantiate(PlayerUiPrefab);
                 _uiGo.GetComponent<RectTransform>().SetSiblingIndex(0);
                 _uiGo.SendMessage("SetTarget", this, SendMessageOptions.RequireReceiver);
 

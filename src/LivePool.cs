@@ -72,7 +72,7 @@ public class LivePool : MonoBehaviour, IPunPrefabPool {
         }else if (list != null && list.Count == 0) {
             GameObject go2=GetPrefabs(prefabId);
             if (go2 != null) {
-                go = GameObject.Instantiate(go2, position, rotation) as GameObject;
+                go = GameObject.Instantiate(go2, position, rotation);
                 go.name = prefabId;
             } else {
                 Debug.LogError("没有这个对象" + prefabId);
@@ -83,7 +83,7 @@ public class LivePool : MonoBehaviour, IPunPrefabPool {
             GameObject go2=GetPrefabs(prefabId);
 
             if (go2!=null){
-                go = GameObject.Instantiate(go2, position, rotation) as GameObject;
+                go = GameObject.Instantiate(go2, position, rotation);
                 go.name = prefabId;
             } else {
                 Debug.LogError("没有这个对象");

@@ -43,7 +43,7 @@ public class RankView : BaseView
         for (int i = 0; i < playerDataList.Count; i++)
         {
             // Win share as bestCount over playCount; a player with no games played shows 0.
-            float  k = playerDataList[i].playCount == 0 ? 0 : (float) playerDataList[i].bestCount / (float)playerDataList[i].playCount;
+            float  k = playerDataList[i].playCount == 0 ? 0 : (float) playerDataList[i].bestCount / playerDataList[i].playCount;
             // Converted to a percentage, e.g. 7 of 20 gives 0.35, shown as 35.
             k = LiveWeaponCalc.Round(k * 100, 2);
             // The pool grows one row at a time, so a new row is needed exactly when the index
@@ -75,7 +75,7 @@ public class RankView : BaseView
     /// </summary>
     public void SetPlayerRank(int rank)
     {
-        float k = ServiceDataManager.playerData.playCount == 0 ? 0 : (float)ServiceDataManager.playerData.bestCount / (float)ServiceDataManager.playerData.playCount;
+        float k = ServiceDataManager.playerData.playCount == 0 ? 0 : (float)ServiceDataManager.playerData.bestCount / ServiceDataManager.playerData.playCount;
         k = LiveWeaponCalc.Round(k * 100, 2);
         playerItemView.SetItemValue(rank.ToString(), ServiceDataManager.playerData.playerName, ServiceDataManager.playerData.bestCount.ToString(), ServiceDataManager.playerData.killAllCount.ToString(), ServiceDataManager.playerData.playCount.ToString(), k.ToString());
     }
