@@ -124,8 +124,7 @@ public class LivePropValue
 
     public PropProperties GetPropperties(string propid)
     {
-        PropProperties returnItem = PropProppertiesList.Find(pp => pp.PropId == propid);
-        return returnItem;
+        return PropProppertiesList.Find(pp => pp.PropId == propid);
     }
 
 }

@@ -531,8 +531,7 @@ public class LivePlayerManager : Photon.PunBehaviour, IPunObservable
     public void ReloadBullte()
     {
 
-        bool b = _livePropsManager.StartUse("0003");
-        if (b)
+        if (_livePropsManager.StartUse("0003"))
         {
             photonView.RPC("PlayReloadButtle", PhotonTargets.All);
         }

@@ -453,12 +453,10 @@ public class LivePropsManager : Photon.PunBehaviour
 
     public bool CheckPorpIsExists(string propId)
     {
-        bool result = playerPropList.Exists(delegate (PlayerProp pp)
+        return playerPropList.Exists(delegate (PlayerProp pp)
         {
             return pp.propId == propId;
         });
-
-        return result;
     }
 
     public bool CheckPickUpWeapon(string weaponId)
@@ -533,14 +531,12 @@ public class LivePropsManager : Photon.PunBehaviour
     internal PropProperties GetPropDetail(string propId)
     {
         //获取详细信息
-        PropProperties pp = LivePropValue.GetInstance().GetPropperties(propId);
-        return pp;
+        return LivePropValue.GetInstance().GetPropperties(propId);
     }
 
     internal LiveWeaponBase GetWeaponDetail(string weaponId)
     {
-        LiveWeaponBase pp = FindLiveWeaponBase(weaponId);
-        return pp;
+        return FindLiveWeaponBase(weaponId);
     }
 
     public int GetBullteCount()

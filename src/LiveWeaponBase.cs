@@ -80,9 +80,7 @@ public class LiveWeaponBase : Photon.MonoBehaviour
 
     public float GetBulletTime(float distance)
     {
-        float returnValue = 0;
-        returnValue = distance / 80;
-        return returnValue;
+        return distance / 80;
     }
 
     public void ReloadBullte()

@@ -9,8 +9,7 @@ public class PlayerSkinManager {
         renderer.sharedMesh = mesh;
     }
     public static Texture2D LoadTexutre(string textureName){
-        Texture2D texture =Resources.Load("PlayerModel/Texture/"+textureName) as Texture2D;
-        return texture;
+        return Resources.Load("PlayerModel/Texture/"+textureName) as Texture2D;
     }
     /// <summary>
     /// The prefab must exist and have a SkinnedMeshRenderer in its children, or this throws
