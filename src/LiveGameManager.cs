@@ -194,7 +194,7 @@ public class LiveGameManager : Photon.MonoBehaviour, IPunObservable
     /// </summary>
     /// <param name="killName"></param>
     /// <param name="beKillName"></param>
-    public void SetSkillName(string killName, string beKillName)
+    public void SetKillName(string killName, string beKillName)
     {
         _liveGameOverUI.OpenOverView("再接再厉！争取吃鸡！", PhotonNetwork.player.NickName, playerLiveCount, playerKillCount, CalcResult());
 

@@ -70,9 +70,9 @@ public class LiveLocalPool : MonoBehaviour {
             go.SetActive(true);
 
         }else if (list != null && list.Count == 0) {
-            GameObject go2=GetPrefabs(prefabId);
-            if (go2 != null) {
-                go = GameObject.Instantiate(go2, position, rotation);
+            GameObject prefab=GetPrefabs(prefabId);
+            if (prefab != null) {
+                go = GameObject.Instantiate(prefab, position, rotation);
                 go.name = prefabId;
 
             } else {
@@ -81,10 +81,10 @@ public class LiveLocalPool : MonoBehaviour {
 
         } else {
             AddList(prefabId);
-            GameObject go2=GetPrefabs(prefabId);
+            GameObject prefab=GetPrefabs(prefabId);
 
-            if (go2!=null){
-                go= GameObject.Instantiate(go2,position,rotation);
+            if (prefab!=null){
+                go= GameObject.Instantiate(prefab,position,rotation);
                 go.name = prefabId;
 
             } else {

@@ -430,7 +430,7 @@ public class LivePlayerManager : Photon.PunBehaviour, IPunObservable
             if (photonView.isMine)
             {
                 LiveGameManager.Instance.isGameOver = true;
-                LiveGameManager.Instance.SetSkillName(killName, photonView.owner.NickName);
+                LiveGameManager.Instance.SetKillName(killName, photonView.owner.NickName);
 
                 photonView.RPC("CreateWoodCase", PhotonTargets.MasterClient, this.transform.position, this.transform.rotation);
             }

@@ -70,9 +70,9 @@ public class LivePool : MonoBehaviour, IPunPrefabPool {
             go.SetActive(true);
 
         }else if (list != null && list.Count == 0) {
-            GameObject go2=GetPrefabs(prefabId);
-            if (go2 != null) {
-                go = GameObject.Instantiate(go2, position, rotation);
+            GameObject prefab=GetPrefabs(prefabId);
+            if (prefab != null) {
+                go = GameObject.Instantiate(prefab, position, rotation);
                 go.name = prefabId;
             } else {
                 Debug.LogError("没有这个对象" + prefabId);
@@ -80,10 +80,10 @@ public class LivePool : MonoBehaviour, IPunPrefabPool {
 
         } else {
             AddList(prefabId);
-            GameObject go2=GetPrefabs(prefabId);
+            GameObject prefab=GetPrefabs(prefabId);
 
-            if (go2!=null){
-                go = GameObject.Instantiate(go2, position, rotation);
+            if (prefab!=null){
+                go = GameObject.Instantiate(prefab, position, rotation);
                 go.name = prefabId;
             } else {
                 Debug.LogError("没有这个对象");

@@ -50,10 +50,10 @@ public class LivePropIconView : MonoBehaviour
         }
     }
 
-    private void OnChange(bool arg0)
+    private void OnChange(bool isOn)
     {
         // Toggle events fire on both on and off; only selection loads details.
-        if (arg0)
+        if (isOn)
         {
             if (isWeapon)
             {

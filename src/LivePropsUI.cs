@@ -173,9 +173,9 @@ public class LivePropsUI : MonoBehaviour
         ChangeQuikeIndex();
     }
 
-    private void ChangeFire(bool arg0)
+    private void ChangeFire(bool isOn)
     {
-        lpm.SetAutoAttack(arg0);
+        lpm.SetAutoAttack(isOn);
     }
 
     /// <summary>

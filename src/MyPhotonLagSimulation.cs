@@ -46,25 +46,25 @@ public class MyPhotonLagSimulation : MonoBehaviour {
         //OutgoingJitter 出站抖动
         //OutgoingLossPercentage 出站传输数据包丢包
 
-        float v1 = Peer.NetworkSimulationSettings.IncomingLag;
+        float lagValue = Peer.NetworkSimulationSettings.IncomingLag;
         // The label shows the value from before this frame's slider value is applied, so it trails
         // the slider by a frame. Slider values are truncated to int and written every frame, even
         // while simulation is off.
-        t1.text = "延迟： " + v1;
-        v1 = s1.value;
-        Peer.NetworkSimulationSettings.IncomingLag = (int)v1;
-        Peer.NetworkSimulationSettings.OutgoingLag = (int)v1;
+        t1.text = "延迟： " + lagValue;
+        lagValue = s1.value;
+        Peer.NetworkSimulationSettings.IncomingLag = (int)lagValue;
+        Peer.NetworkSimulationSettings.OutgoingLag = (int)lagValue;
 
-        float v2 = Peer.NetworkSimulationSettings.IncomingJitter;
-        t2.text = "抖动： " + v2;
-        v2 = s2.value;
-        Peer.NetworkSimulationSettings.IncomingJitter = (int)v2;
-        Peer.NetworkSimulationSettings.OutgoingJitter = (int)v2;
+        float jitterValue = Peer.NetworkSimulationSettings.IncomingJitter;
+        t2.text = "抖动： " + jitterValue;
+        jitterValue = s2.value;
+        Peer.NetworkSimulationSettings.IncomingJitter = (int)jitterValue;
+        Peer.NetworkSimulationSettings.OutgoingJitter = (int)jitterValue;
 
-        float v3 = Peer.NetworkSimulationSettings.IncomingLossPercentage;
-        t3.text = "丢包： " + v3;
-        v3 = s3.value;
-        Peer.NetworkSimulationSettings.IncomingLossPercentage = (int)v3;
-        Peer.NetworkSimulationSettings.OutgoingLossPercentage = (int)v3;
+        float lossValue = Peer.NetworkSimulationSettings.IncomingLossPercentage;
+        t3.text = "丢包： " + lossValue;
+        lossValue = s3.value;
+        Peer.NetworkSimulationSettings.IncomingLossPercentage = (int)lossValue;
+        Peer.NetworkSimulationSettings.OutgoingLossPercentage = (int)lossValue;
     }
 }
